@@ -1,0 +1,13 @@
+/// <summary>
+/// Pairs a zone id with its zone type. The id starts empty.
+/// </summary>
+public class ADCVideoZone {
+	
+	public ADCVideoZoneType zoneType;
+	public string zoneId = string.Empty; 
+	
+	public ADCVideoZone (string newZoneId, ADCVideoZoneType newVideoZoneType) {
+		zoneId = newZoneId;
+		zoneType = newVideoZoneType;
+	}	
+}

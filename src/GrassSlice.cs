@@ -1,0 +1,52 @@
+using UnityEngine;
+
+namespace net.fendenor.mobile.evliya
+{
+	/// <summary>
+	/// Grass background piece; its sprite follows the current level's assets.
+	/// </summary>
+	public class GrassSlice : BackgroundLayer, IPoolable
+	{
+		[Inject]
+		public LevelPrefabContainer levelPrefabContainer { get; set; }
+		
+		[Inject]
+		public LevelAssetContainer levelAssetContainer { get; set; }
+
+		
+		public override void OnLevelChange(LevelAssets newAssets)
+		{
+			EgyptAssets egyptAssets = newAssets as EgyptAssets;
+			
+			// Non-Egypt assets leave the current sprite in place.
+			if (egyptAssets != null)
+			{
+				_spriteRenderer.sprite = egyptAssets.grass;
+			}
+		}
+
+		
+		public bool isPooled { get; set; }
+		
+		
+		public void PrepareForPool()
+		{
+			
+		}
+
+		
+		/// <summary>
+		/// A reused slice takes the sprite of the current level.
+		/// </summary>
+		public void PrepareForReuse()
+		{
+			OnLevelChange(levelAssetContainer.currentLevelAssets);
+		}
+		
+		
+		public void RecycleSelf()
+		{
+			levelPrefabContainer.egyptPrefabs.grassPool.PoolReusable(this);
+		}
+	}
+}

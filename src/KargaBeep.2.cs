@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class KargaBeep : MonoBehaviour
+{
+		public AudioClip beepClip;
+
+		 void PlayBeep () {
+		    audio.PlayOneShot (beepClip);
+		 }
+}

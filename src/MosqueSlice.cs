@@ -1,0 +1,51 @@
+using UnityEngine;
+
+namespace net.fendenor.mobile.evliya
+{
+	/// <summary>
+	/// Mosque piece whose sprite follows the current level's assets.
+	/// </summary>
+	public class MosqueSlice : BackgroundLayer, IPoolable
+	{
+		[Inject]
+		public LevelPrefabContainer levelPrefabContainer { get; set; }
+		
+		[Inject]
+		public LevelAssetContainer levelAssetContainer { get; set; }
+
+		
+		public override void OnLevelChange(LevelAssets newAssets)
+		{
+			IstanbulAssets egyptAssets = newAssets as IstanbulAssets;
+			
+			if (egyptAssets != null)
+			{
+				_spriteRenderer.sprite = egyptAssets.mosque;
+			}
+		}
+
+		
+		public bool isPooled { get; set; }
+		
+		
+		public void PrepareForPool()
+		{
+			
+		}
+		
+		
+		/// <summary>
+		/// A reused mosque takes the sprite of the current level.
+		/// </summary>
+		public void PrepareForReuse()
+		{
+			OnLevelChange(levelAssetContainer.currentLevelAssets);
+		}
+		
+		
+		public void RecycleSelf()
+		{
+			levelPrefabContainer.istanbulPrefab.mosquePool.PoolReusable(this);
+		}
+	}
+}

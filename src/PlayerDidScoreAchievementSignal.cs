@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace net.fendenor.mobile.evliya
+{
+    /// <summary>
+    /// Carries a single int value as its payload.
+    /// </summary>
+    public class PlayerDidScoreAchievementSignal : Signal<int>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace net.fendenor.mobile.evliya
+{
+/**
+ * Dispatch this signal to start a roll
+ */
+public class RollPlayerSignal : strange.extensions.signal.impl.Signal
+{
+}
+}

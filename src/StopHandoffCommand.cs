@@ -1,0 +1,10 @@
+using strange.extensions.command.impl;
+
+namespace net.fendenor.mobile.evliya {
+	public class StopHandoffCommand : Command {
+
+		public override void Execute()
+		{
+		}
+	}
+}
