@@ -116,7 +116,7 @@ namespace net.fendenor.mobile.evliya
 		void OnCollect (Collectible collectible)
 		{
 			// Only gold counts, whatever the target.
-			if (this.action == Action.COLLECT && collectible.type == Collectible.Type.GOLD) {
+			if (this.action == Action.COLLECT && collectible.type == Collectible.Type.COIN) {
 				IncreaseCount (1);
 			}
 		}

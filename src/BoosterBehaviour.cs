@@ -91,8 +91,8 @@ namespace net.fendenor.mobile.evliya
 
         private void OnCollect(Collectible collectible)
         {
-            // EMPTY and LIFE are not boosters and are ignored.
-            if (collectible.type == Collectible.Type.EMPTY || collectible.type == Collectible.Type.LIFE)
+            // COIN and LIFE are not boosters and are ignored.
+            if (collectible.type == Collectible.Type.COIN || collectible.type == Collectible.Type.LIFE)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using net.fendenor.evliya.ai;
 using net.fendenor.mobile.localization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using net.fendenor.evliya.ai;
 using UnityEngine;
 using UnityEngine.UI;
 

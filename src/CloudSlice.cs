@@ -1,5 +1,4 @@
 using System.Collections;
-using net.fendenor.toolbox;
 using UnityEngine;
 
 namespace net.fendenor.mobile.evliya 

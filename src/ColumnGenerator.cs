@@ -1,4 +1,3 @@
-using net.fendenor.toolbox;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
 using UnityEngine.UI;
-using net.fendenor.mobile.evliya.props;
-using net.fendenor.mobile.evliya.config;
 
 namespace net.fendenor.mobile.evliya
 {

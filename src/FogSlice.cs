@@ -1,4 +1,3 @@
-using net.fendenor.toolbox;
 using UnityEngine;
 
 namespace net.fendenor.mobile.evliya 

@@ -32,7 +32,7 @@ namespace net.fendenor.mobile.evliya
 		private void OnBackgroundLayerEnterCamera(BackgroundLayer layer)
 		{
 			// Only front house layers are handled here.
-			if (layer.layerType == BackgroundLayer.LayerType.ISTANBUL_FRONT_HOUSE)
+			if (layer.layerType == BackgroundLayer.LayerType.ISTANBUL_HOUSE)
 			{
 				FrontHouseSlice newFrontHouse = levelPrefabContainer.istanbulPrefab.frontHousePool.GetReusable();
 				

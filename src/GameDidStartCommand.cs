@@ -39,7 +39,7 @@ namespace net.fendenor.mobile.evliya
 			
 			GameStartData gameStartData = new GameStartData (gameProgressData);
 
-			kontagentService.SendEventWithData("GameStart", null, null, playerType, null, gameProgressData.initiator == Initiator.INTRO_SCREEN ? "Tutorial" : "MainScreen", gameStartData.toJSON());
+			kontagentService.SendEventWithData("GameStart", null, null, playerType, null, gameProgressData.initiator == GameInitiatorType.IntroScreen ? "Tutorial" : "MainScreen", gameStartData.toJSON());
 		}
 	}
 }

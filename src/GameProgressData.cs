@@ -437,7 +437,7 @@ namespace net.fendenor.mobile.evliya {
 		
 		private void OnCollect(Collectible collectible)
 		{
-			if (collectible.type == Collectible.Type.GOLD)
+			if (collectible.type == Collectible.Type.COIN)
 			{
 				goldCollected++;
 			}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using net.fendenor.mobile.utils;
 using UnityEngine;
 
 namespace net.fendenor.mobile.evliya

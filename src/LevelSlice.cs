@@ -2,7 +2,6 @@ using strange.extensions.injector.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using strange.extensions.signal.impl;
-using net.fendenor.toolbox;
 
 namespace net.fendenor.mobile.evliya 
 {

@@ -3,7 +3,6 @@ using strange.extensions.mediation.impl;
 using strange.extensions.context.impl;
 using UnityEngine;
 using System.Collections.Generic;
-using net.fendenor.toolbox;
 
 namespace net.fendenor.mobile.evliya
 {

@@ -1,6 +1,5 @@
 using strange.extensions.mediation.impl;
 using UnityEngine;
-using net.fendenor.toolbox;
 
 namespace net.fendenor.mobile.evliya 
 {

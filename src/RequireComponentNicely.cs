@@ -7,10 +7,10 @@ namespace net.fendenor.mobile.evliya
 	/// AllowMultiple lets one class declare several required component types.
 	/// </summary>
 	[AttributeUsage( AttributeTargets.Class, AllowMultiple = true )]
-	public class RequireComponentNicely : Attribute 
+	public class RequireComponentNicelyAttribute : Attribute 
 	{
 		public Type requiredType;
-		public RequireComponentNicely( Type componentType )
+		public RequireComponentNicelyAttribute( Type componentType )
 		{
 			requiredType = componentType;
 		}

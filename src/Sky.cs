@@ -1,4 +1,3 @@
-using net.fendenor.mobile.poly;
 
 namespace net.fendenor.mobile.evliya
 {

@@ -1,4 +1,3 @@
-using net.fendenor.mobile.evliya.models;
 
 namespace net.fendenor.mobile.evliya
 {
@@ -55,7 +54,7 @@ namespace net.fendenor.mobile.evliya
 
         private void ShowConnectionErrorPopup(string errorMessage)
         {
-            GenericPopup genericPopup = popupManager.GetGenericPopup();
+            GenericPopup genericPopup = popupManager.GetGenericPopup(null);
             genericPopup.mainTextKey = errorMessage;
             genericPopup.PrepareForErrorPopup();
             genericPopup.ShowPopup();
@@ -80,7 +79,7 @@ namespace net.fendenor.mobile.evliya
 
         public void ConnectToFacebook()
         {
-            loadingWidgetManager.OpenLoadingWidget();
+            loadingWidgetManager.OpenLoadingWidget(null);
             facebookConnectSignal.Dispatch(false);
         }
 

@@ -1,4 +1,3 @@
-using net.fendenor.mobile.Ads;
 
 namespace net.fendenor.mobile.evliya
 {

@@ -1,4 +1,3 @@
-using net.fendenor.mobile.poly;
 using UnityEngine;
 
 namespace net.fendenor.mobile.evliya

@@ -1,0 +1,9 @@
+namespace net.fendenor.mobile.evliya
+{
+	public enum Configuration
+	{
+		LOW,
+		MEDIUM,
+		HIGH
+	}
+}

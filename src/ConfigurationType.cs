@@ -1,0 +1,8 @@
+namespace net.fendenor.mobile.evliya
+{
+	public enum ConfigurationType
+	{
+		ADHOC,
+		PRODUCTION
+	}
+}

@@ -1,0 +1,8 @@
+namespace net.fendenor.mobile.evliya
+{
+	public enum GameType
+	{
+		GAME,
+		TUTORIAL
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using UnityEngine;
+using strange.extensions.context.impl;
+
+namespace net.fendenor.mobile.evliya
+{
+	/// <summary>
+	/// What every scene's context binds: the shared services, the sound manager, the signals that the
+	/// services, views and achievements inject, and the app-wide commands.
+	/// </summary>
+	public class MainContext : MVCSContext
+	{
+		public MainContext(MonoBehaviour view) : base(view) {
+		}
+
+		protected override void mapBindings() {
+			SharedContext.Bind(injectionBinder);
+
+			UISoundManager uiSoundManager = UnityEngine.Object.FindObjectOfType<UISoundManager>();
+			if (uiSoundManager == null) {
+				uiSoundManager = new GameObject("UISoundManager").AddComponent<UISoundManager>();
+			}
+			injectionBinder.Bind<UISoundManager>().ToValue(uiSoundManager);
+
+			Type[] signals = {
+				typeof(ResourceUpdateSignal), typeof(HighScoreUpdateSignal), typeof(AchievementCompletedSignal),
+				typeof(AchievementsReloadedSignal), typeof(FacebookConnectResponseSignal), typeof(FacebookConnectionEstablishedSignal),
+				typeof(FacebookPictureDownloadedSignal), typeof(GooglePlusConnectResponseSignal), typeof(GooglePlusConnectionEstablishedSignal),
+				typeof(IAPItemsLoadedSignal), typeof(InAppPurchaseSucceededSignal), typeof(InAppPurchaseFailedSignal),
+				typeof(GameDidStartSignal), typeof(PlayerDidPerformActionSignal), typeof(CollectibleCollectedSignal),
+				typeof(PotionUsedSignal), typeof(EscapedCrowSignal), typeof(PlayerDidScoreSignal),
+				typeof(PlayerDidScoreAchievementSignal), typeof(BoosterActivatedSignal), typeof(PlayerDidRunDistanceSignal),
+				typeof(PlayerDidRunAchievementDistanceSignal), typeof(PlayerDidKillEnemySignal)
+			};
+			foreach (Type signal in signals) {
+				injectionBinder.Bind(signal).ToSingleton();
+			}
+
+			// One achievement object per entry of the achievements file.
+			injectionBinder.Bind<BoosterAchievement>().To<BoosterAchievement>();
+			injectionBinder.Bind<ActionAchievement>().To<ActionAchievement>();
+			injectionBinder.Bind<DistanceAchievement>().To<DistanceAchievement>();
+			injectionBinder.Bind<EnemyAchievement>().To<EnemyAchievement>();
+
+			commandBinder.Bind<AppDidStartSignal>().To<InitialiseAppCommand>().To<LoadAchievementsCommand>();
+			commandBinder.Bind<LoadSceneSignal>().To<LoadSceneCommand>();
+			commandBinder.Bind<FacebookConnectSignal>().To<ConnectFacebookCommand>();
+			commandBinder.Bind<GooglePlusConnectSignal>().To<ConnectGooglePlusCommand>();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace net.fendenor.mobile.evliya
+{
+	public enum SceneType
+	{
+		MenuScene,
+		GameScene,
+		TutorialScene,
+		UnknownScene
+	}
+}

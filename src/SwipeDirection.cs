@@ -1,0 +1,10 @@
+namespace net.fendenor.mobile.evliya
+{
+	public enum SwipeDirection
+	{
+		Up,
+		Down,
+		Left,
+		Right
+	}
+}

@@ -1,0 +1,114 @@
+// Stand-in for the Unity engine's application, time, input, logging and device APIs, and for the phone's
+// Java side (AndroidJavaClass/AndroidJavaObject print each call and answer the type's default value).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine {
+    public enum SystemLanguage { English, Turkish, Unknown }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
+    public enum KeyCode { None, Escape, Space, Return }
+
+    public sealed class Application {
+        public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+        public static bool isEditor { get { return false; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static string persistentDataPath {
+            get {
+                string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                dir = string.IsNullOrEmpty(dir) ? Path.GetFullPath("data") : dir;
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static int targetFrameRate { get; set; } = -1;
+        public static string loadedLevelName { get { return Engine.loadedScene; } }
+        public static bool quitRequested { get; private set; }
+        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
+        public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
+        public static AsyncOperation LoadLevelAsync(string name) { return new AsyncOperation(() => Engine.LoadScene(name)); }
+    }
+
+    public sealed class Screen {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+        public static int sleepTimeout { get; set; }
+    }
+    public sealed class SleepTimeout { public const int NeverSleep = -1; }
+
+    public sealed class Time {
+        public static float deltaTime { get; internal set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float time { get; internal set; }
+        public static float timeScale { get; set; } = 1;
+        public static float unscaledDeltaTime { get; internal set; }
+    }
+
+    public sealed class Input {
+        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+        public static string[] GetJoystickNames() { return new string[0]; }
+    }
+
+    public sealed class Debug {
+        public static void Break() { Log("Debug.Break"); }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void Log(object message) { Console.WriteLine("[log] " + message); }
+        public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
+        public static void LogError(object message) { Console.WriteLine("[error] " + message); }
+        public static void LogException(Exception e) { Console.WriteLine("[exception] " + e); }
+    }
+
+    public sealed class SystemInfo {
+        public static string deviceModel { get { return "host"; } }
+        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+    }
+
+    public sealed class Ping {
+        public Ping(string address) { }
+        public bool isDone { get { return true; } }
+        public int time { get { return -1; } }
+    }
+
+    public sealed class Handheld { public static void Vibrate() { Debug.Log("Handheld.Vibrate"); } }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    public abstract class PropertyAttribute : Attribute { }
+    public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
+
+    public struct jvalue { public object value; }
+
+    public class AndroidJavaObject : IDisposable {
+        protected readonly string className;
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; Print("new", args); }
+        protected AndroidJavaObject(string className, bool quiet) { this.className = className; }
+        protected void Print(string method, object[] args) {
+            Debug.Log("[java] " + className + "." + method + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => a is string s ? "\"" + s + "\"" : a + "")) + ")");
+        }
+        public void Call(string methodName, params object[] args) { Print(methodName, args); }
+        public void CallStatic(string methodName, params object[] args) { Print(methodName, args); }
+        public T CallStatic<T>(string methodName, params object[] args) { Print(methodName, args); return default(T); }
+        public T GetStatic<T>(string fieldName) {
+            Print(fieldName, null);
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName, true) : default(T);
+        }
+        public IntPtr GetRawClass() { return IntPtr.Zero; }
+        public IntPtr GetRawObject() { return IntPtr.Zero; }
+        public void Dispose() { }
+    }
+    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className, true) { } }
+    public static class AndroidJNIHelper {
+        public static jvalue[] CreateJNIArgArray(object[] args) { return Array.ConvertAll(args, a => new jvalue { value = a }); }
+        public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature) { return IntPtr.Zero; }
+    }
+    public static class AndroidJNI {
+        public static IntPtr CallObjectMethod(IntPtr obj, IntPtr methodID, jvalue[] args) {
+            Debug.Log("[java] call " + string.Join(", ", Array.ConvertAll(args, a => a.value + "")));
+            return IntPtr.Zero;
+        }
+    }
+}
