@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Reflection;
+using net.fendenor.mobile.evliya;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A fresh player for each test: an empty data folder, no objects, no contexts, no shared services.</summary>
+public static class TestGame {
+    public static string Start() {
+        string dir = Fresh();
+        Game.Start();
+        return dir;
+    }
+
+    public static string Fresh() {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Restart();
+        return dir;
+    }
+
+    /// <summary>Starts the player again on the same data folder, as a second launch of the app.</summary>
+    public static void Restart() {
+        UnityHost.Reset();
+        strange.extensions.context.impl.Context.ResetAll();
+        foreach (FieldInfo f in typeof(SharedContext).GetFields(BindingFlags.Static | BindingFlags.Public)) f.SetValue(null, null);
+        ELANManager.pending.Clear();
+    }
+}
