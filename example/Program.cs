@@ -75,14 +75,19 @@ public static class Game {
         return type;
     }
 
+    /// <summary>Type.Method, or ObjectName.Method for the component of that live object that has the method.</summary>
     static void Call(string target, string[] args) {
         string[] parts = target.Split('.');
-        object obj = Target(GameType(parts[0]));
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        Func<Type, MethodInfo> find = t => t.GetMethods(all).FirstOrDefault(x => x.Name == parts[1] && x.GetParameters().Length == args.Length);
+        GameObject named = Named(parts[0]);
+        object obj = named != null
+            ? named.GetComponents<Component>().FirstOrDefault(c => find(c.GetType()) != null)
+            : Target(GameType(parts[0]));
+        if (obj == null) throw new ArgumentException("no component of " + parts[0] + " has " + parts[1]);
         Type type = obj as Type ?? obj.GetType();
         if (obj is Type) obj = null;
-        MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-            .FirstOrDefault(x => x.Name == parts[1] && x.GetParameters().Length == args.Length)
-            ?? throw new ArgumentException("no method " + target + " with " + args.Length + " arguments");
+        MethodInfo m = find(type) ?? throw new ArgumentException("no method " + target + " with " + args.Length + " arguments");
         object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         object result = m.Invoke(obj, values);
         if (m.ReturnType != typeof(void)) Console.WriteLine(target + " returned " + Format(result));
@@ -97,9 +102,17 @@ public static class Game {
         return System.Convert.ChangeType(arg, type);
     }
 
+    /// <summary>A live object of that name, active or not.</summary>
+    static GameObject Named(string name) {
+        return UnityHost.allObjects.FirstOrDefault(g => g.name == name);
+    }
+
+    /// <summary>Type.member..., or ObjectName.member... on the object or the first of its components that has it.</summary>
     static object Get(string path) {
         string[] parts = path.Split('.');
-        object obj = Target(GameType(parts[0]));
+        GameObject named = Named(parts[0]);
+        object obj = named == null ? Target(GameType(parts[0]))
+            : new object[] { named }.Concat(named.GetComponents<Component>()).FirstOrDefault(c => HasMember(c.GetType(), parts[1])) ?? named;
         foreach (string member in parts.Skip(1)) {
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
             Type t = obj as Type ?? obj.GetType();
@@ -114,6 +127,13 @@ public static class Game {
                 : throw new ArgumentException("no member " + member + " on " + t.Name);
         }
         return obj;
+    }
+
+    static bool HasMember(Type t, string member) {
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        for (Type b = t; b != null; b = b.BaseType)
+            if (b.GetMember(member, all | BindingFlags.DeclaredOnly).Length > 0) return true;
+        return false;
     }
 
     static string Format(object value) {

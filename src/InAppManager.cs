@@ -45,15 +45,15 @@ namespace net.fendenor.mobile.evliya {
 
 		private void onPurchased(PurchaseEvent e) {
 			uiSoundManager.PlayOneShot (paymentSuccessfullClip);
-			SharedContext.loadingWidget.CloseLoadingWidget ();
+			SharedContext.loadingWidgetManager.CloseLoadingWidget ();
 			PurchasableItem purchased = e.PurchasedItem;
 			InAppPurchaseItem[] purchasables  = this.GetComponentsInChildren<InAppPurchaseItem> (true);
 			foreach( InAppPurchaseItem purchasable  in purchasables){
 				if( purchasable.id.Equals( purchased.Id )){
 					if(purchasable.itemType == InAppPurchaseItemType.Gold){
-						playerModel.IncreaseGold(purchasable.amount);
-					}else if(purchasable.itemType == InAppPurchaseItemType.LifeWater){
-						playerModel.IncreasePotion(purchasable.amount);
+						playerModel.IncreaseGold(SharedContext.inAppPurchaseManager.amount(purchasable.id, purchasable.itemType));
+					}else if(purchasable.itemType == InAppPurchaseItemType.Potion){
+						playerModel.IncreasePotion(SharedContext.inAppPurchaseManager.amount(purchasable.id, purchasable.itemType));
 					}
 					playerModel.SavePlayerModel();
 					break;
@@ -64,7 +64,7 @@ namespace net.fendenor.mobile.evliya {
 
 		private void onFailed(PurchasableItem item) {
 			uiSoundManager.PlayOneShot (paymentFailedClip);
-			SharedContext.loadingWidget.CloseLoadingWidget ();
+			SharedContext.loadingWidgetManager.CloseLoadingWidget ();
 			Debug.Log ("Purchase failed: " + item.Id);
 		}
 

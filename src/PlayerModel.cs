@@ -162,12 +162,12 @@ namespace net.fendenor.mobile.evliya
 		// GOLD Methods
 
 		/// <summary>
-		/// Gets the gold amount for current player (a fixed value).
+		/// Gets the gold amount for current player.
 		/// </summary>
 		/// <returns>Gold amount</returns>
 		public int GetGoldAmount()
 		{	
-			return 99998888;
+			return this.gold;
 		}
 		
 		/// <summary>
@@ -203,12 +203,12 @@ namespace net.fendenor.mobile.evliya
 		}
 		
 		/// <summary>
-		/// Gets the potion amount for current player (a fixed value).
+		/// Gets the potion amount for current player.
 		/// </summary>
 		/// <returns>Potion amount</returns>
 		public int GetPotionAmount()
 		{
-			return 99998888;	
+			return this.potion;	
 		}
 		
 		/// <summary>

@@ -25,7 +25,7 @@ namespace UnityEngine {
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
         public static string loadedLevelName { get { return Engine.loadedScene; } }
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
         public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
         public static AsyncOperation LoadLevelAsync(string name) { return new AsyncOperation(() => Engine.LoadScene(name)); }

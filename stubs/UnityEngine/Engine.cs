@@ -180,6 +180,11 @@ namespace UnityEngine {
         public static void RegisterAsset(string path, Func<Object> build) { Engine.assets[path] = build; Engine.loadedAssets.Remove(path); }
         public static void RegisterAnimationEvent(string triggerOrBool, string method, float delay) { Animator.events[triggerOrBool] = (method, delay); }
         public static void LoadScene(string name) { Engine.LoadScene(name); }
+        /// <summary>Builds an asset (a prefab an inspector field points at): it is not in the scene.</summary>
+        public static T BuildAsset<T>(Func<T> build) {
+            Engine.buildingAsset = true;
+            try { return build(); } finally { Engine.buildingAsset = false; }
+        }
         public static string loadedScene { get { return Engine.loadedScene; } }
         public static void Step(float dt = 1f / 60f) { Engine.Step(dt); }
         public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Step(1f / 60f); }
@@ -193,6 +198,7 @@ namespace UnityEngine {
             Engine.objects.Clear(); Engine.coroutines.Clear(); Engine.invokes.Clear(); Engine.assets.Clear(); Engine.loadedAssets.Clear();
             Engine.scenes.Clear(); Engine.loadedScene = null; AsyncOperation.pending.Clear(); Animator.events.Clear();
             Time.time = 0; Time.timeScale = 1; Engine.fixedAccumulator = 0; Application.targetFrameRate = -1;
+            Application.quitRequested = false; Application.systemLanguage = SystemLanguage.English;
         }
     }
 

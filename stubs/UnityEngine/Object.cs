@@ -106,6 +106,7 @@ namespace UnityEngine {
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
+        public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) {
@@ -126,9 +127,14 @@ namespace UnityEngine {
             if (!was && activeInHierarchy) Activate();
             else if (was && !activeInHierarchy) Deactivate();
         }
+        /// <summary>Every newly active component gets Awake, parents first, before any gets OnEnable.</summary>
         internal void Activate() {
-            foreach (Component c in components.ToList()) c.Wake();
-            foreach (Transform child in transform.children.ToList()) if (child.gameObject.activeSelf) child.gameObject.Activate();
+            List<Component> all = ActiveComponents().ToList();
+            foreach (Component c in all) if (!c.awoken && !c.destroyed) { c.awoken = true; c.Send("Awake"); }
+            foreach (Component c in all) if (c is Behaviour b && b.enabled && !c.destroyed && c.gameObject.activeInHierarchy) c.Send("OnEnable");
+        }
+        IEnumerable<Component> ActiveComponents() {
+            return components.ToList().Concat(transform.children.ToList().Where(t => t.gameObject.activeSelf).SelectMany(t => t.gameObject.ActiveComponents()));
         }
         internal void Deactivate() {
             foreach (Component c in components.ToList()) if (c is Behaviour b && b.enabled && b.awoken) b.Send("OnDisable");

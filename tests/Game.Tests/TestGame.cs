@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using net.fendenor.mobile.evliya;
@@ -29,4 +30,12 @@ public static class TestGame {
         foreach (FieldInfo f in typeof(SharedContext).GetFields(BindingFlags.Static | BindingFlags.Public)) f.SetValue(null, null);
         ELANManager.pending.Clear();
     }
+
+    /// <summary>A live object of that name, active or not.</summary>
+    public static GameObject Named(string name) {
+        foreach (GameObject go in UnityHost.allObjects) if (go.name == name) return go;
+        return null;
+    }
+
+    public static T Named<T>(string name) { return Named(name).GetComponent<T>(); }
 }
