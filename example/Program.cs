@@ -66,12 +66,16 @@ public static class Game {
             ?? throw new ArgumentException("no type " + name);
     }
 
-    /// <summary>The live component of that type, else the SharedContext service of that type, else the type's statics.</summary>
+    /// <summary>The live component of that type, else the SharedContext service of that type, else what the
+    /// context binds to it (a signal), else the type's statics.</summary>
     static object Target(Type type) {
         object live = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(type.IsInstanceOfType);
         if (live != null) return live;
         foreach (FieldInfo f in typeof(SharedContext).GetFields(BindingFlags.Static | BindingFlags.Public))
             if (type.IsInstanceOfType(f.GetValue(null))) return f.GetValue(null);
+        var context = strange.extensions.context.impl.Context.firstContext as strange.extensions.context.impl.MVCSContext;
+        try { if (context != null && !type.IsAbstract) return context.injectionBinder.GetInstance(type, null); }
+        catch (strange.extensions.injector.api.InjectionException) { }
         return type;
     }
 
@@ -95,6 +99,7 @@ public static class Game {
 
     /// <summary>A number or word as such; for a component or GameObject, the name of a live object.</summary>
     static object Convert(string arg, Type type) {
+        if (arg == "null" && !type.IsValueType) return null;
         if (type == typeof(GameObject)) return GameObject.Find(arg) ?? throw new ArgumentException("no object " + arg);
         if (typeof(Component).IsAssignableFrom(type))
             return (GameObject.Find(arg) ?? throw new ArgumentException("no object " + arg)).GetComponent(type);
@@ -130,7 +135,7 @@ public static class Game {
     }
 
     static bool HasMember(Type t, string member) {
-        const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         for (Type b = t; b != null; b = b.BaseType)
             if (b.GetMember(member, all | BindingFlags.DeclaredOnly).Length > 0) return true;
         return false;

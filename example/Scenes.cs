@@ -78,6 +78,8 @@ public static class Scenes {
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         Obj("EventSystem").AddComponent<EventSystem>();
+        Obj("AdmobService").AddComponent<AdmobService>();
+        Obj("ChartboostService").AddComponent<ChartboostService>();
 
         // Built inactive, then woken at once, parents first, as a loaded scene is.
         GameObject root = Obj("Root");

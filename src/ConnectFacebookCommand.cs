@@ -12,10 +12,10 @@ namespace net.fendenor.mobile.evliya
 	/// </summary>
 	public class ConnectFacebookCommand : strange.extensions.command.impl.Command {
 
-		[Inject((int) SocialServiceType.FACEBOOK)]
+		[Inject(SocialServiceType.FACEBOOK)]
 		public ISocialService facebookService		{ get; set; }
 		
-		[Inject((int) SocialServiceType.GOOGLEPLUS)]
+		[Inject(SocialServiceType.GOOGLEPLUS)]
 		public ISocialService googlePlusService		{ get; set; }
 
 		[Inject]

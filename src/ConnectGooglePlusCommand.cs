@@ -7,7 +7,7 @@ namespace net.fendenor.mobile.evliya
 	/// </summary>
 	public class ConnectGooglePlusCommand : strange.extensions.command.impl.Command {
 
-		[Inject((int) SocialServiceType.GOOGLEPLUS)]
+		[Inject(SocialServiceType.GOOGLEPLUS)]
 		public ISocialService googlePlusService		{ get; set; }
 
 		[Inject]

@@ -47,6 +47,10 @@ public class Unibiller {
         Debug.Log("[billing] purchase of " + purchasableId + " completed");
         onPurchaseCompleteEvent?.Invoke(new PurchaseEvent { PurchasedItem = item, Receipt = receipt });
     }
+    internal static void Restart() {
+        Initialised = false; approvedReceipt = null;
+        onBillerReady = null; onPurchaseCancelled = null; onPurchaseCompleteEvent = null; onPurchaseFailed = null;
+    }
     /// <summary>For tests only: the next purchase completes with this receipt.</summary>
     public static void ApproveNextPurchaseForTest(string receipt) { approvedReceipt = receipt; }
 }

@@ -14,15 +14,18 @@ namespace Facebook {
     public static class FB {
         static FBUser account;
         static List<FBUser> friends = new List<FBUser>();
+        static bool hasToken;
         public static bool IsInitialized { get; private set; }
-        public static bool IsLoggedIn { get; private set; }
+        /// <summary>A login is kept on the device and comes back with Init at the next start.</summary>
+        public static bool IsLoggedIn { get { return IsInitialized && hasToken; } }
+        internal static void Restart() { IsInitialized = false; }
         public static string UserId { get { return IsLoggedIn ? account.id : null; } }
 
         public static void Init(Action onInitComplete) { IsInitialized = true; onInitComplete(); }
         /// <summary>Calls back with null on success, else the error.</summary>
         public static void Login(string scope, Action<string> callback) {
             if (account == null) { callback("No Facebook account is signed in on this device"); return; }
-            IsLoggedIn = true;
+            hasToken = true;
             callback(null);
         }
         public static void GetProfile(Action<FBUser, string> callback) {
@@ -46,7 +49,7 @@ namespace Facebook {
         }
         /// <summary>For tests only: an account with these friends is on the device.</summary>
         public static void SignInForTest(FBUser player, params FBUser[] playerFriends) {
-            account = player; friends = playerFriends.ToList(); IsLoggedIn = false;
+            account = player; friends = playerFriends.ToList(); hasToken = false;
         }
     }
 }
@@ -61,6 +64,7 @@ namespace GooglePlayGames {
         public static string localUserName { get { return IsAuthenticated ? accountName : null; } }
 
         public static void Activate() { IsActivated = true; }
+        internal static void Restart() { IsActivated = false; IsAuthenticated = false; }
         /// <summary>Calls back with null on success, else the error.</summary>
         public static void Authenticate(Action<string> callback) {
             if (accountId == null) { callback("No Google account is signed in on this device"); return; }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine {
     public enum SystemLanguage { English, Turkish, Unknown }
@@ -83,9 +84,14 @@ namespace UnityEngine {
     public struct jvalue { public object value; }
 
     public class AndroidJavaObject : IDisposable {
+        static readonly List<AndroidJavaObject> raw = new List<AndroidJavaObject>();
         protected readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; Print("new", args); }
-        protected AndroidJavaObject(string className, bool quiet) { this.className = className; }
+        readonly object value;
+        internal readonly SortedDictionary<string, string> map = new SortedDictionary<string, string>();
+        public AndroidJavaObject(string className, params object[] args) {
+            this.className = className;
+            value = args != null && args.Length == 1 ? args[0] : null;
+        }
         protected void Print(string method, object[] args) {
             Debug.Log("[java] " + className + "." + method + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => a is string s ? "\"" + s + "\"" : a + "")) + ")");
         }
@@ -94,20 +100,29 @@ namespace UnityEngine {
         public T CallStatic<T>(string methodName, params object[] args) { Print(methodName, args); return default(T); }
         public T GetStatic<T>(string fieldName) {
             Print(fieldName, null);
-            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName, true) : default(T);
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName) : default(T);
         }
-        public IntPtr GetRawClass() { return IntPtr.Zero; }
-        public IntPtr GetRawObject() { return IntPtr.Zero; }
+        public IntPtr GetRawClass() { return GetRawObject(); }
+        public IntPtr GetRawObject() { raw.Add(this); return (IntPtr)raw.Count; }
+        internal static AndroidJavaObject FromRaw(IntPtr p) { return raw[(int)p - 1]; }
+        public override string ToString() {
+            if (className == "java.util.HashMap") return "{" + string.Join(", ", map.Select(e => e.Key + "=" + e.Value)) + "}";
+            return value != null ? value.ToString() : className;
+        }
         public void Dispose() { }
     }
-    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className, true) { } }
+    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
     public static class AndroidJNIHelper {
+        static readonly List<string> methods = new List<string>();
         public static jvalue[] CreateJNIArgArray(object[] args) { return Array.ConvertAll(args, a => new jvalue { value = a }); }
-        public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature) { return IntPtr.Zero; }
+        public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature) { methods.Add(methodName); return (IntPtr)methods.Count; }
+        internal static string MethodName(IntPtr id) { return methods[(int)id - 1]; }
     }
     public static class AndroidJNI {
+        /// <summary>Runs a java.util.Map's put on the map; other methods answer nothing.</summary>
         public static IntPtr CallObjectMethod(IntPtr obj, IntPtr methodID, jvalue[] args) {
-            Debug.Log("[java] call " + string.Join(", ", Array.ConvertAll(args, a => a.value + "")));
+            if (AndroidJNIHelper.MethodName(methodID) == "put")
+                AndroidJavaObject.FromRaw(obj).map[args[0].value + ""] = args[1].value + "";
             return IntPtr.Zero;
         }
     }

@@ -191,7 +191,8 @@ namespace UnityEngine {
         public static void PressKey(KeyCode key) { Input.keysDown.Add(key); }
         public static IEnumerable<GameObject> rootObjects { get { return Engine.objects.Where(g => g.transform.parent == null && g.activeInHierarchy).ToList(); } }
         public static IEnumerable<GameObject> allObjects { get { return Engine.objects.ToList(); } }
-        /// <summary>Destroys every object and clears the engine's state, as a fresh start of the player.</summary>
+        /// <summary>Destroys every object and clears the engine's and the SDKs' state, as a fresh start of the
+        /// player; what the device keeps (accounts, logins) stays.</summary>
         public static void Reset() {
             foreach (GameObject go in Engine.objects.Where(g => g.transform.parent == null).ToList()) Object.Destroy(go);
             Engine.FlushDestroys();
@@ -199,6 +200,7 @@ namespace UnityEngine {
             Engine.scenes.Clear(); Engine.loadedScene = null; AsyncOperation.pending.Clear(); Animator.events.Clear();
             Time.time = 0; Time.timeScale = 1; Engine.fixedAccumulator = 0; Application.targetFrameRate = -1;
             Application.quitRequested = false; Application.systemLanguage = SystemLanguage.English;
+            Facebook.FB.Restart(); GooglePlayGames.PlayGamesPlatform.Restart(); Unibiller.Restart(); ELANManager.pending.Clear();
         }
     }
 

@@ -15,11 +15,22 @@ public static class TestGame {
         return dir;
     }
 
+    /// <summary>What the game prints while the action runs.</summary>
+    public static string Output(Action action) {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { action(); } finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     public static string Fresh() {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         Restart();
+        Facebook.FB.SignInForTest(null);
+        GooglePlayGames.PlayGamesPlatform.SignInForTest(null, null);
         return dir;
     }
 
@@ -28,7 +39,6 @@ public static class TestGame {
         UnityHost.Reset();
         strange.extensions.context.impl.Context.ResetAll();
         foreach (FieldInfo f in typeof(SharedContext).GetFields(BindingFlags.Static | BindingFlags.Public)) f.SetValue(null, null);
-        ELANManager.pending.Clear();
     }
 
     /// <summary>A live object of that name, active or not.</summary>
