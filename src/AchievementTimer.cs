@@ -15,7 +15,7 @@ namespace net.fendenor.mobile.evliya
 		}
 
 		void Update() {
-			if (!isGameInProgress && achievementManager.activeTimedAchievements.Count > 0 && achievementManager.IsTimedAchievementDurationOver()) {
+			if (!isGameInProgress && achievementManager.IsTimedAchievementDurationOver()) {
 				achievementManager.ReloadNewTimedAchievements();
 				achievementManager.SaveActiveAchievements();
 			}

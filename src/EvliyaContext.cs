@@ -18,7 +18,7 @@ namespace net.fendenor.mobile.evliya
 		protected override void mapBindings() {
 			base.mapBindings();
 
-			Type[] signals = {
+			BindSingletons(
 				typeof(GameDidLoadSignal), typeof(PlayerDidRespawnSignal), typeof(RollPlayerSignal),
 				typeof(PlayerEnteredLevelSliceSignal), typeof(BackgroundLayerDidEnterCameraSignal), typeof(StateChangedSignal),
 				typeof(GroundedChangedSignal), typeof(VerticalVelocityBelowZeroSignal), typeof(TapSignal),
@@ -26,23 +26,13 @@ namespace net.fendenor.mobile.evliya
 				typeof(WingoBoosterOverSignal), typeof(PlayerLostLifeSignal), typeof(PlayerDidFallDownSignal),
 				typeof(BoosterCollectedSignal), typeof(BoosterExpiredSignal), typeof(BoosterUseButtonPressedSignal),
 				typeof(ConfigurationChangedSignal), typeof(FPSIsBelowThresholdSignal), typeof(WeatherChangedSignal),
-				typeof(LevelPositionIsResetSignal), typeof(PlayerDiedSignal)
-			};
-			foreach (Type signal in signals) {
-				injectionBinder.Bind(signal).ToSingleton();
-			}
+				typeof(LevelPositionIsResetSignal), typeof(PlayerDiedSignal));
 
 			injectionBinder.Bind<IStateController>().To<EvliyaStateController>().ToSingleton();
-			Type[] states = {
+			BindSingletons(
 				typeof(IdleState), typeof(RunState), typeof(JumpState), typeof(DoubleJumpState), typeof(JumpDownState),
-				typeof(SlideState), typeof(FallState), typeof(FlyState), typeof(DieState), typeof(RollState)
-			};
-			foreach (Type state in states) {
-				injectionBinder.Bind(state).ToSingleton();
-			}
-			injectionBinder.Bind<LevelAssetContainer>().ToSingleton();
-			injectionBinder.Bind<LevelPrefabContainer>().ToSingleton();
-			injectionBinder.Bind<LevelSliceManager>().ToSingleton();
+				typeof(SlideState), typeof(FallState), typeof(FlyState), typeof(DieState), typeof(RollState),
+				typeof(LevelAssetContainer), typeof(LevelPrefabContainer), typeof(LevelSliceManager));
 
 			BindSceneValue<PauseView>();
 			BindSceneValue<DeathPopup>();

@@ -22,7 +22,7 @@ namespace net.fendenor.mobile.evliya
 			}
 			injectionBinder.Bind<UISoundManager>().ToValue(uiSoundManager);
 
-			Type[] signals = {
+			BindSingletons(
 				typeof(ResourceUpdateSignal), typeof(HighScoreUpdateSignal), typeof(AchievementCompletedSignal),
 				typeof(AchievementsReloadedSignal), typeof(FacebookConnectResponseSignal), typeof(FacebookConnectionEstablishedSignal),
 				typeof(FacebookPictureDownloadedSignal), typeof(GooglePlusConnectResponseSignal), typeof(GooglePlusConnectionEstablishedSignal),
@@ -30,11 +30,7 @@ namespace net.fendenor.mobile.evliya
 				typeof(GameDidStartSignal), typeof(PlayerDidPerformActionSignal), typeof(CollectibleCollectedSignal),
 				typeof(PotionUsedSignal), typeof(EscapedCrowSignal), typeof(PlayerDidScoreSignal),
 				typeof(PlayerDidScoreAchievementSignal), typeof(BoosterActivatedSignal), typeof(PlayerDidRunDistanceSignal),
-				typeof(PlayerDidRunAchievementDistanceSignal), typeof(PlayerDidKillEnemySignal)
-			};
-			foreach (Type signal in signals) {
-				injectionBinder.Bind(signal).ToSingleton();
-			}
+				typeof(PlayerDidRunAchievementDistanceSignal), typeof(PlayerDidKillEnemySignal));
 
 			// One achievement object per entry of the achievements file.
 			injectionBinder.Bind<BoosterAchievement>().To<BoosterAchievement>();
@@ -46,6 +42,12 @@ namespace net.fendenor.mobile.evliya
 			commandBinder.Bind<LoadSceneSignal>().To<LoadSceneCommand>();
 			commandBinder.Bind<FacebookConnectSignal>().To<ConnectFacebookCommand>();
 			commandBinder.Bind<GooglePlusConnectSignal>().To<ConnectGooglePlusCommand>();
+		}
+
+		protected void BindSingletons(params Type[] types) {
+			foreach (Type type in types) {
+				injectionBinder.Bind(type).ToSingleton();
+			}
 		}
 	}
 }
