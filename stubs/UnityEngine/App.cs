@@ -8,13 +8,11 @@ using System.Linq;
 namespace UnityEngine {
     public enum SystemLanguage { English, Turkish, Unknown }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
     public enum KeyCode { None, Escape, Space, Return }
 
     public sealed class Application {
         public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
         public static bool isEditor { get { return false; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static string persistentDataPath {
             get {
                 string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
@@ -25,7 +23,6 @@ namespace UnityEngine {
         }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
-        public static string loadedLevelName { get { return Engine.loadedScene; } }
         public static bool quitRequested { get; internal set; }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
         public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
@@ -95,7 +92,6 @@ namespace UnityEngine {
         protected void Print(string method, object[] args) {
             Debug.Log("[java] " + className + "." + method + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => a is string s ? "\"" + s + "\"" : a + "")) + ")");
         }
-        public void Call(string methodName, params object[] args) { Print(methodName, args); }
         public void CallStatic(string methodName, params object[] args) { Print(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Print(methodName, args); return default(T); }
         public T GetStatic<T>(string fieldName) {

@@ -215,7 +215,6 @@ namespace UnityEngine {
         }
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return children.Count; } }
         public void SetParent(Transform parent) { SetParent(parent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays) {
             Vector3 world = position;
@@ -228,7 +227,6 @@ namespace UnityEngine {
             else if (wasActive && !gameObject.activeInHierarchy) gameObject.Deactivate();
         }
         public Transform GetChild(int index) { return children[index]; }
-        public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
         public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
         public void Translate(Vector3 translation) { localPosition = localPosition + translation; }

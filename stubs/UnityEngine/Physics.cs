@@ -21,7 +21,7 @@ namespace UnityEngine {
     }
     public sealed class BoxCollider2D : Collider2D {
         public Vector2 center { get; set; }
-        public Vector2 size { get; set; } = Vector2.one;
+        public Vector2 size { get; set; } = new Vector2(1, 1);
         internal override Bounds bounds { get { return new Bounds(transform.position + (Vector3)center, size); } }
     }
     public sealed class CircleCollider2D : Collider2D {

@@ -26,9 +26,7 @@ namespace UnityEngine {
         public string text { get; private set; }
         public TextAsset(string text) { this.text = text; }
     }
-    public class ScriptableObject : Object {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-    }
+    public class ScriptableObject : Object { }
 
     public class Renderer : Component {
         public bool enabled { get; set; } = true;
