@@ -74,7 +74,7 @@ public static class Game {
         foreach (FieldInfo f in typeof(SharedContext).GetFields(BindingFlags.Static | BindingFlags.Public))
             if (type.IsInstanceOfType(f.GetValue(null))) return f.GetValue(null);
         var context = strange.extensions.context.impl.Context.firstContext as strange.extensions.context.impl.MVCSContext;
-        try { if (context != null && !type.IsAbstract) return context.injectionBinder.GetInstance(type, null); }
+        try { if (context != null && (type.IsInterface || !type.IsAbstract)) return context.injectionBinder.GetInstance(type, null); }
         catch (strange.extensions.injector.api.InjectionException) { }
         return type;
     }

@@ -7,11 +7,12 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public static class Scenes {
+public static partial class Scenes {
     static readonly Sprite blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero, 100);
 
     public static void Register() {
         UnityHost.RegisterScene("MenuScene", BuildMenuScene);
+        RegisterGameScene();
         RegisterBooster<MagnetBooster>("Magnet", "1000g 2500g 5000g 10000g 20p", "6 8 10 12 15");
         RegisterBooster<DoubleScoreBooster>("Double Score", "1000g 2500g 5000g 10000g 20p", "6 8 10 12 15");
         RegisterBooster<ShieldBooster>("Shield", "1500g 3000g 6000g 12000g 25p", "5 7 9 11 13");

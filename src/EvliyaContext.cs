@@ -11,8 +11,9 @@ namespace net.fendenor.mobile.evliya
 	{
 		private GameType _gameType;
 
-		public EvliyaContext(MonoBehaviour view, GameType gameType) : base(view) {
+		public EvliyaContext(MonoBehaviour view, GameType gameType) : base(view, false) {
 			_gameType = gameType;
+			Start();
 		}
 
 		protected override void mapBindings() {
@@ -41,6 +42,30 @@ namespace net.fendenor.mobile.evliya
 			BindSceneValue<PlayerDistanceCalculator>();
 			BindSceneValue<PlayerScoreCalculator>();
 			BindSceneValue<FPSHud>();
+
+			// The level the scene opens with; ChangeLevelCommand replaces it.
+			LevelAssets[] levelAssets = ((GameObject)contextView).GetComponentsInChildren<LevelAssets>(true);
+			if (levelAssets.Length > 0) {
+				injectionBinder.GetInstance<LevelAssetContainer>().currentLevelAssets = levelAssets[0];
+			}
+
+			BindPool<Axe>("GameElements/Axe", 3);
+			BindPool<Arrow>("GameElements/Arrow", 3);
+			BindPool<Testi>("GameElements/Testi", 3);
+			BindPool<Rocket>("GameElements/Rocket", 3);
+			BindPool<TrashCan>("GameElements/TrashCan", 3);
+			BindPool<Gold>("GameElements/Gold", 10);
+			BindPool<Life>("GameElements/Life", 2);
+			BindPool<Platform>("GameElements/Platform", 10);
+			BindPool<PlatformStitch>("GameElements/PlatformStitch", 5);
+			BindPool<CloudSlice>("GameElements/CloudSlice", 3);
+			BindPool<Karga>("GameElements/Karga", 2);
+			BindPool<KargaFlock>("GameElements/KargaFlock", 1);
+			BindPool<MagnetBooster>("GameElements/Collectibles/Magnet", 1);
+			BindPool<DoubleScoreBooster>("GameElements/Collectibles/Double Score", 1);
+			BindPool<ShieldBooster>("GameElements/Collectibles/Shield", 1);
+			BindPool<GoldenAxeBooster>("GameElements/Collectibles/Golden Axe", 1);
+			BindPool<Wingo>("GameElements/Collectibles/Wingo", 1);
 
 			commandBinder.Bind<ContextDidLoadSignal>().To<InitialiseGameProgressCommand>().To<InitialiseLevelSliceManagerCommand>();
 			commandBinder.Bind<GameDidStartSignal>().To<GameDidStartCommand>().To<StartHandoffCommand>();
@@ -71,6 +96,13 @@ namespace net.fendenor.mobile.evliya
 			if (found.Length > 0) {
 				injectionBinder.Bind<T>().ToValue(found[0]);
 			}
+		}
+
+		/// <summary>
+		/// Binds the pool of a pooled type, filled from its prefab under Resources.
+		/// </summary>
+		private void BindPool<T>(string prefabPath, int size) where T : MonoBehaviour, IPoolable {
+			injectionBinder.Bind<IObjectPool<T>>().ToValue(new ObjectPool<T>(Resources.Load(prefabPath) as GameObject, size));
 		}
 
 		public override void Launch() {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 namespace net.fendenor.mobile.evliya
 {
@@ -10,12 +11,19 @@ namespace net.fendenor.mobile.evliya
         /// a running animation.
         /// </summary>
         System.Action _callback;
+        private Action _waitCallback;
 
         ParticleSystem _particleSystem;
 
         void Awake()
         {
             _particleSystem = GetComponentInChildren<ParticleSystem>();
+        }
+
+        public void WaitFor(float duration, Action callback)
+        {
+            _waitCallback = callback;
+            StartCoroutine(Wait(duration));
         }
 
         public void Animate(System.Action callback)
@@ -43,6 +51,13 @@ namespace net.fendenor.mobile.evliya
             _particleSystem.Stop();
             _particleSystem.Clear();
             _callback = null;
+        }
+
+        private IEnumerator Wait(float duration)
+        {
+            yield return new WaitForSeconds(duration);
+            _waitCallback();
+            _waitCallback = null;
         }
     }
 

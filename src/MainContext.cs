@@ -13,6 +13,9 @@ namespace net.fendenor.mobile.evliya
 		public MainContext(MonoBehaviour view) : base(view) {
 		}
 
+		public MainContext(MonoBehaviour view, bool autoStartup) : base(view, autoStartup) {
+		}
+
 		protected override void mapBindings() {
 			SharedContext.Bind(injectionBinder);
 
@@ -23,7 +26,7 @@ namespace net.fendenor.mobile.evliya
 			injectionBinder.Bind<UISoundManager>().ToValue(uiSoundManager);
 
 			BindSingletons(
-				typeof(ResourceUpdateSignal), typeof(HighScoreUpdateSignal), typeof(AchievementCompletedSignal),
+				typeof(ResourceUpdateSignal), typeof(HighScoreUpdateSignal),
 				typeof(AchievementsReloadedSignal), typeof(FacebookConnectResponseSignal), typeof(FacebookConnectionEstablishedSignal),
 				typeof(FacebookPictureDownloadedSignal), typeof(GooglePlusConnectResponseSignal), typeof(GooglePlusConnectionEstablishedSignal),
 				typeof(IAPItemsLoadedSignal), typeof(InAppPurchaseSucceededSignal), typeof(InAppPurchaseFailedSignal),
@@ -31,6 +34,9 @@ namespace net.fendenor.mobile.evliya
 				typeof(PotionUsedSignal), typeof(EscapedCrowSignal), typeof(PlayerDidScoreSignal),
 				typeof(PlayerDidScoreAchievementSignal), typeof(BoosterActivatedSignal), typeof(PlayerDidRunDistanceSignal),
 				typeof(PlayerDidRunAchievementDistanceSignal), typeof(PlayerDidKillEnemySignal));
+
+			// PlayerModel listens once, so every context's achievements complete on the same signal.
+			injectionBinder.Bind<AchievementCompletedSignal>().ToSingleton().CrossContext();
 
 			// One achievement object per entry of the achievements file.
 			injectionBinder.Bind<BoosterAchievement>().To<BoosterAchievement>();

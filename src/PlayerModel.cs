@@ -366,6 +366,7 @@ namespace net.fendenor.mobile.evliya
 				evliyaIOSListenerGameObject = new GameObject();
 				evliyaIOSListenerGameObject.name = "EvliyaIOSListener";
 				evliyaIOSListenerGameObject.AddComponent<ICloudServiceListener>();
+				evliyaIOSListenerGameObject.AddComponent<HandoffServiceListener>();
 				GameObject.DontDestroyOnLoad(evliyaIOSListenerGameObject);
 			}
 		}

@@ -27,12 +27,13 @@ namespace strange.extensions.context.impl {
         public object contextView;
 
         public Context() { }
-        public Context(object view) {
+        public Context(object view) : this(view, true) { }
+        public Context(object view, bool autoStartup) {
             live.Add(this);
             if (firstContext == null) firstContext = this;
             contextView = (view as Component)?.gameObject ?? view;
             if (view is IContextView cv) cv.context = this;
-            Start();
+            if (autoStartup) Start();
         }
         public virtual void Start() {
             addCoreComponents();
@@ -53,13 +54,14 @@ namespace strange.extensions.context.impl {
             if (firstContext == this) firstContext = live.FirstOrDefault();
         }
         /// <summary>Forgets every context, as a fresh start of the player does.</summary>
-        public static void ResetAll() { live.Clear(); firstContext = null; }
+        public static void ResetAll() { live.Clear(); firstContext = null; InjectionBinder.crossContext.Clear(); }
     }
 
     public class CrossContext : Context {
         public ICrossContextInjectionBinder injectionBinder { get; set; }
         public CrossContext() { }
         public CrossContext(object view) : base(view) { }
+        public CrossContext(object view, bool autoStartup) : base(view, autoStartup) { }
         protected override void addCoreComponents() {
             var binder = new InjectionBinder();
             injectionBinder = binder;
@@ -74,6 +76,7 @@ namespace strange.extensions.context.impl {
         public SignalCommandBinder commandBinder { get; private set; }
         public MVCSContext() { }
         public MVCSContext(MonoBehaviour view) : base(view) { }
+        public MVCSContext(MonoBehaviour view, bool autoStartup) : base(view, autoStartup) { }
         protected override void addCoreComponents() {
             base.addCoreComponents();
             commandBinder = new SignalCommandBinder((InjectionBinder)injectionBinder);
@@ -181,16 +184,17 @@ namespace strange.extensions.mediation.impl {
 
     public class View : MonoBehaviour {
         public bool registeredWithContext { get; internal set; }
-        protected virtual void Awake() { if (!registeredWithContext) Register(); }
-        protected virtual void Start() { if (!registeredWithContext) Register(); }
-        protected virtual void OnDestroy() { ContextOf()?.RemoveView(this); }
-        void Register() { ContextOf()?.AddView(this); }
-        IContext ContextOf() {
+        /// <summary>Awake registers with the context above; a view with none above waits for Start, which
+        /// falls back to the first context.</summary>
+        protected virtual void Awake() { if (!registeredWithContext) ContextOf(false)?.AddView(this); }
+        protected virtual void Start() { if (!registeredWithContext) ContextOf(true)?.AddView(this); }
+        protected virtual void OnDestroy() { ContextOf(true)?.RemoveView(this); }
+        IContext ContextOf(bool finalTry) {
             for (Transform t = transform; t != null; t = t.parent) {
                 ContextView cv = t.gameObject.GetComponent<ContextView>();
                 if (cv != null && cv.context != null) return cv.context;
             }
-            return Context.firstContext;
+            return finalTry ? Context.firstContext : null;
         }
     }
 }

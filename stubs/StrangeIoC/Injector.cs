@@ -33,6 +33,7 @@ namespace strange.extensions.injector.api {
         IInjectionBinding ToValue(object o);
         IInjectionBinding ToName(object o);
         IInjectionBinding ToSingleton();
+        IInjectionBinding CrossContext();
     }
     public interface IInjectionBinder : strange.framework.api.IBinder {
         IInjectionBinding Bind<T>();
@@ -54,7 +55,7 @@ namespace strange.extensions.injector.impl {
         internal object name;
         internal Type concrete;
         internal object value;
-        internal bool isValue, isSingleton;
+        internal bool isValue, isSingleton, isCrossContext;
         readonly InjectionBinder binder;
         internal InjectionBinding(InjectionBinder binder, Type key) { this.binder = binder; this.key = key; concrete = key; }
 
@@ -66,6 +67,8 @@ namespace strange.extensions.injector.impl {
         public IInjectionBinding ToValue(object o) { value = o; isValue = true; return this; }
         public IInjectionBinding ToName(object o) { binder.Rename(this, o); return this; }
         public IInjectionBinding ToSingleton() { isSingleton = true; return this; }
+        /// <summary>Every context that binds this type this way shares one instance.</summary>
+        public IInjectionBinding CrossContext() { isCrossContext = true; return this; }
     }
 
     public class InjectionBinder : ICrossContextInjectionBinder {
@@ -73,6 +76,7 @@ namespace strange.extensions.injector.impl {
         readonly HashSet<object> injected = new HashSet<object>(ReferenceEqualityComparer.Instance);
         /// <summary>Values handed to the next instances made, by type (a signal's payload for its commands).</summary>
         internal Dictionary<Type, object> payload;
+        internal static readonly Dictionary<(Type, object), object> crossContext = new Dictionary<(Type, object), object>();
 
         public IInjectionBinding Bind<T>() { return Bind(typeof(T)); }
         public IInjectionBinding Bind(Type type) {
@@ -104,7 +108,9 @@ namespace strange.extensions.injector.impl {
                 if (b.value != null && injected.Add(b.value)) InjectInto(b.value);
                 return b.value;
             }
-            object instance = Create(b.concrete);
+            bool shared = b.isCrossContext && crossContext.ContainsKey((type, name));
+            object instance = shared ? crossContext[(type, name)] : Create(b.concrete);
+            if (b.isCrossContext) crossContext[(type, name)] = instance;
             if (b.isSingleton) { b.value = instance; b.isValue = true; injected.Add(instance); }
             InjectInto(instance);
             return instance;

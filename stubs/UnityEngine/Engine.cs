@@ -32,7 +32,7 @@ namespace UnityEngine {
         internal static void Send(Component c, string message, params object[] args) {
             MethodInfo m = FindMessage(c.GetType(), message, args.Length);
             if (m == null) return;
-            try { m.Invoke(c, args); }
+            try { if (m.Invoke(c, args) is IEnumerator routine && c is MonoBehaviour owner) owner.StartCoroutine(routine); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
         static IEnumerable<Behaviour> Live() {
@@ -151,8 +151,7 @@ namespace UnityEngine {
             if (loadedAssets.TryGetValue(path, out Object cached)) return cached;
             Object asset = null;
             if (assets.TryGetValue(path, out Func<Object> build)) {
-                buildingAsset = true;
-                try { asset = build(); } finally { buildingAsset = false; }
+                asset = UnityHost.BuildAsset(build);
             } else {
                 string file = Directory.Exists(Path.GetDirectoryName(Path.Combine(resourcesRoot, path)))
                     ? Directory.GetFiles(Path.GetDirectoryName(Path.Combine(resourcesRoot, path)), Path.GetFileName(path) + ".*").FirstOrDefault()
@@ -182,8 +181,9 @@ namespace UnityEngine {
         public static void LoadScene(string name) { Engine.LoadScene(name); }
         /// <summary>Builds an asset (a prefab an inspector field points at): it is not in the scene.</summary>
         public static T BuildAsset<T>(Func<T> build) {
+            bool was = Engine.buildingAsset;
             Engine.buildingAsset = true;
-            try { return build(); } finally { Engine.buildingAsset = false; }
+            try { return build(); } finally { Engine.buildingAsset = was; }
         }
         public static string loadedScene { get { return Engine.loadedScene; } }
         public static void Step(float dt = 1f / 60f) { Engine.Step(dt); }

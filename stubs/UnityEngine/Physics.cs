@@ -77,15 +77,16 @@ namespace UnityEngine {
                 for (int j = i + 1; j < all.Count; j++) {
                     Collider2D a = all[i], b = all[j];
                     if (a.gameObject == b.gameObject || !a.bounds.Intersects(b.bounds)) continue;
-                    if (!(a.isTrigger || b.isTrigger)) { Land(a, b); Land(b, a); continue; }
                     now.Add((a, b));
+                    if (!(a.isTrigger || b.isTrigger)) { Land(a, b); Land(b, a); continue; }
                     if (!touching.Contains((a, b))) { SendAll(a.gameObject, "OnTriggerEnter2D", b); SendAll(b.gameObject, "OnTriggerEnter2D", a); }
                 }
             foreach ((Collider2D a, Collider2D b) in touching.Where(p => !now.Contains(p)).ToList())
-                if (a && b) { SendAll(a.gameObject, "OnTriggerExit2D", b); SendAll(b.gameObject, "OnTriggerExit2D", a); }
+                if (a && b && (a.isTrigger || b.isTrigger)) { SendAll(a.gameObject, "OnTriggerExit2D", b); SendAll(b.gameObject, "OnTriggerExit2D", a); }
             touching.Clear();
             touching.UnionWith(now);
         }
+        /// <summary>A body falling onto a solid collider rests on its top; the first touch sends OnCollisionEnter2D.</summary>
         static void Land(Collider2D mover, Collider2D ground) {
             Rigidbody2D body = mover.GetComponent<Rigidbody2D>();
             if (body == null || body.isKinematic || body.velocity.y > 0) return;
@@ -93,7 +94,8 @@ namespace UnityEngine {
             p.y += ground.bounds.max.y - mover.bounds.min.y;
             body.transform.position = p;
             body.velocity = new Vector2(body.velocity.x, 0);
-            SendAll(mover.gameObject, "OnCollisionEnter2D", new Collision2D { collider = ground });
+            if (!touching.Contains((mover, ground)) && !touching.Contains((ground, mover)))
+                SendAll(mover.gameObject, "OnCollisionEnter2D", new Collision2D { collider = ground });
         }
         static void SendAll(GameObject go, string message, object arg) {
             foreach (Component c in go.components.ToList()) if (c is Behaviour b && b.enabled) c.Send(message, arg);

@@ -142,6 +142,7 @@ public class MenuScreenTests {
         Assert.Null(TestGame.Named("GenericPopup(Clone)"));
 
         Game.Run("key Escape");
+        Game.Run("frames 1");
         Assert.Equal("Do you want to quit the game?", TestGame.Named<GenericPopup>("GenericPopup(Clone)").mainText.text);
         Game.Run("call GenericPopup(Clone).RedButtonPressed");
         Assert.True(Application.quitRequested);

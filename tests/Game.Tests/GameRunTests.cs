@@ -1,0 +1,68 @@
+using System.Linq;
+using System.Reflection;
+using net.fendenor.mobile.evliya;
+using strange.extensions.context.impl;
+using UnityEngine;
+using Xunit;
+
+public class GameRunTests {
+    /// <summary>A start after the first, whose tutorial is already shown, into a running game.</summary>
+    static string StartGame(int frames) {
+        SharedContext.dataService.SetValue("didShowTutorial", true);
+        return TestGame.Output(() => {
+            Game.Run("call StartButton.StartButtonPressed");
+            Game.Run("frames " + frames);
+        });
+    }
+
+    static T Bound<T>() { return ((EvliyaContext)Context.firstContext).injectionBinder.GetInstance<T>(); }
+
+    [Fact]
+    public void StartButtonLoadsTheGameAndTheHeroRuns() {
+        TestGame.Start();
+        string output = StartGame(60);
+
+        Assert.Equal("GameScene", UnityHost.loadedScene);
+        GameProgressData progress = Bound<GameProgressData>();
+        Assert.True(progress.didGameStart);
+        Assert.Equal(State.StateType.RUN, Bound<IStateController>().currentState.type);
+        Assert.Contains("customEvent(\"GameStart\"", output);
+        int meters = progress.metersRun, score = progress.currentScore;
+        Game.Run("frames 60");
+        Assert.InRange(progress.metersRun - meters, 5, 7);
+        Assert.True(progress.currentScore > score);
+    }
+
+    [Fact]
+    public void SlicesFollowTheCameraAndTheBonusSliceChangesTheLevel() {
+        TestGame.Start();
+        StartGame(240);
+        GameProgressData progress = Bound<GameProgressData>();
+        Transform slices = TestGame.Named("LevelSlices").transform;
+        Assert.Contains(slices.Cast<Transform>(), s => s.GetComponent<LevelSlice>().ID > 0);
+
+        Game.Run("frames 480");
+        Assert.Contains(slices.Cast<Transform>(), s => s.GetComponent<LevelSlice>().level == Level.BONUS);
+        Assert.Equal(TimeZone.SUNSET, progress.timeZone);
+        Assert.Equal(1, Bound<LevelSliceManager>().currentDifficulty);
+        Assert.Equal(6.5f, progress.playerSpeed);
+        Assert.NotNull(TestGame.Named("Sunset Assets(Clone)"));
+    }
+
+    [Fact]
+    public void ASecondGameAfterTheMenuRunsAndItsMissionsReachThePlayer() {
+        TestGame.Start();
+        StartGame(60);
+        Game.Run("call LoadSceneSignal.Dispatch MenuScene null null");
+        Game.Run("frames 5");
+        Assert.Equal("MenuScene", UnityHost.loadedScene);
+        StartGame(60);
+
+        Assert.Equal(State.StateType.RUN, Bound<IStateController>().currentState.type);
+        Achievement mission = SharedContext.achievementManager.activeUntimedAchievements[0];
+        typeof(Achievement).GetMethod("IncreaseCount", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(mission, new object[] { mission.targetCount });
+        Assert.Contains(mission, Bound<GameProgressData>().completedAchievements);
+        Assert.Contains(mission.ID, SharedContext.playerModel.completedUntimedAchievements);
+    }
+}
