@@ -2,6 +2,7 @@
 // then runs commands, one a line, from the arguments or standard input:
 //   frames N | call Type.Method [args] | key Name | get Type.member | scene
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -49,7 +50,11 @@ public static class Game {
     public static void Run(string line) {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         switch (words[0]) {
-            case "frames": UnityHost.Frames(words.Length > 1 ? int.Parse(words[1]) : 1); break;
+            case "frames":
+                // An optional frame length in seconds plays a slower device.
+                int count = words.Length > 1 ? int.Parse(words[1]) : 1;
+                for (int i = 0; i < count; i++) UnityHost.Step(words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 1f / 60f);
+                break;
             case "key": UnityHost.PressKey(Enum.Parse<KeyCode>(words[1])); UnityHost.Step(); break;
             case "scene":
                 Console.WriteLine("scene " + UnityHost.loadedScene + ": " + string.Join(", ", UnityHost.rootObjects.Select(g => g.name)));

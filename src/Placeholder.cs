@@ -7,7 +7,7 @@ namespace net.fendenor.mobile.evliya
 {
 	/// <summary>
 	/// A marker in a level slice that, on entering the camera trigger, puts a pooled object at its
-	/// place and hides itself.
+	/// place; it stays, so a slice reused from its pool is filled again.
 	/// </summary>
 	public abstract class Placeholder : View
 	{
@@ -27,7 +27,6 @@ namespace net.fendenor.mobile.evliya
 				actualObject.SetParent(transform.parent);
 				actualObject.position = transform.position;
 			}
-			gameObject.SetActive(false);
 		}
 	}
 }

@@ -177,7 +177,12 @@ namespace UnityEngine {
     public static class UnityHost {
         public static void RegisterScene(string name, Action build) { Engine.scenes[name] = build; }
         public static void RegisterAsset(string path, Func<Object> build) { Engine.assets[path] = build; Engine.loadedAssets.Remove(path); }
-        public static void RegisterAnimationEvent(string triggerOrBool, string method, float delay) { Animator.events[triggerOrBool] = (method, delay); }
+        /// <summary>An animation's event: after an Animator trigger or bool, or a clip played by name, the method
+        /// of that name on the same object is called after the delay.</summary>
+        public static void RegisterAnimationEvent(string triggerOrClip, string method, float delay) {
+            if (!Animator.events.ContainsKey(triggerOrClip)) Animator.events[triggerOrClip] = new List<(string, float)>();
+            Animator.events[triggerOrClip].Add((method, delay));
+        }
         public static void LoadScene(string name) { Engine.LoadScene(name); }
         /// <summary>Builds an asset (a prefab an inspector field points at): it is not in the scene.</summary>
         public static T BuildAsset<T>(Func<T> build) {

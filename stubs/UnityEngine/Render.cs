@@ -80,26 +80,28 @@ namespace UnityEngine {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public string playing { get; private set; }
         public AnimationState this[string name] { get { if (!states.ContainsKey(name)) states[name] = new AnimationState(); return states[name]; } }
-        public bool Play() { playing = "default"; return true; }
-        public bool Play(string animation) { playing = animation; return true; }
+        public bool Play() { return Play(gameObject.name); }
+        /// <summary>Plays a clip (the default clip is named after the object); its events are called back.</summary>
+        public bool Play(string animation) { playing = animation; Animator.Fire(this, animation); return true; }
         public void Sample() { }
         public void Stop() { playing = null; }
         public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
     }
     public sealed class Animator : Behaviour {
-        internal static readonly Dictionary<string, (string method, float delay)> events = new Dictionary<string, (string, float)>();
+        internal static readonly Dictionary<string, List<(string method, float delay)>> events = new Dictionary<string, List<(string, float)>>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         public void SetBool(string name, bool value) {
             bool was = GetBool(name);
             bools[name] = value;
-            if (value && !was) Fire(name);
+            if (value && !was) Fire(this, name);
         }
-        public void SetTrigger(string name) { Fire(name); }
-        void Fire(string name) {
-            if (!events.TryGetValue(name, out var e)) return;
-            foreach (Component c in gameObject.components.ToList())
-                if (c is MonoBehaviour m && Engine.FindMessage(c.GetType(), e.method, 0) != null) m.Invoke(e.method, e.delay);
+        public void SetTrigger(string name) { Fire(this, name); }
+        internal static void Fire(Component animated, string name) {
+            if (!events.TryGetValue(name, out var list)) return;
+            foreach ((string method, float delay) in list)
+                foreach (Component c in animated.gameObject.components.ToList())
+                    if (c is MonoBehaviour m && Engine.FindMessage(c.GetType(), method, 0) != null) m.Invoke(method, delay);
         }
     }
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Reflection;
 using net.fendenor.mobile.evliya;
-using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +14,6 @@ public class GameRunTests {
         });
     }
 
-    static T Bound<T>() { return ((EvliyaContext)Context.firstContext).injectionBinder.GetInstance<T>(); }
 
     [Fact]
     public void StartButtonLoadsTheGameAndTheHeroRuns() {
@@ -23,9 +21,9 @@ public class GameRunTests {
         string output = StartGame(60);
 
         Assert.Equal("GameScene", UnityHost.loadedScene);
-        GameProgressData progress = Bound<GameProgressData>();
+        GameProgressData progress = TestGame.Bound<GameProgressData>();
         Assert.True(progress.didGameStart);
-        Assert.Equal(State.StateType.RUN, Bound<IStateController>().currentState.type);
+        Assert.Equal(State.StateType.RUN, TestGame.Bound<IStateController>().currentState.type);
         Assert.Contains("customEvent(\"GameStart\"", output);
         int meters = progress.metersRun, score = progress.currentScore;
         Game.Run("frames 60");
@@ -37,14 +35,14 @@ public class GameRunTests {
     public void SlicesFollowTheCameraAndTheBonusSliceChangesTheLevel() {
         TestGame.Start();
         StartGame(240);
-        GameProgressData progress = Bound<GameProgressData>();
+        GameProgressData progress = TestGame.Bound<GameProgressData>();
         Transform slices = TestGame.Named("LevelSlices").transform;
         Assert.Contains(slices.Cast<Transform>(), s => s.GetComponent<LevelSlice>().ID > 0);
 
         Game.Run("frames 480");
         Assert.Contains(slices.Cast<Transform>(), s => s.GetComponent<LevelSlice>().level == Level.BONUS);
         Assert.Equal(TimeZone.SUNSET, progress.timeZone);
-        Assert.Equal(1, Bound<LevelSliceManager>().currentDifficulty);
+        Assert.Equal(1, TestGame.Bound<LevelSliceManager>().currentDifficulty);
         Assert.Equal(6.5f, progress.playerSpeed);
         Assert.NotNull(TestGame.Named("Sunset Assets(Clone)"));
     }
@@ -58,11 +56,11 @@ public class GameRunTests {
         Assert.Equal("MenuScene", UnityHost.loadedScene);
         StartGame(60);
 
-        Assert.Equal(State.StateType.RUN, Bound<IStateController>().currentState.type);
+        Assert.Equal(State.StateType.RUN, TestGame.Bound<IStateController>().currentState.type);
         Achievement mission = SharedContext.achievementManager.activeUntimedAchievements[0];
         typeof(Achievement).GetMethod("IncreaseCount", BindingFlags.Instance | BindingFlags.NonPublic)
             .Invoke(mission, new object[] { mission.targetCount });
-        Assert.Contains(mission, Bound<GameProgressData>().completedAchievements);
+        Assert.Contains(mission, TestGame.Bound<GameProgressData>().completedAchievements);
         Assert.Contains(mission.ID, SharedContext.playerModel.completedUntimedAchievements);
     }
 }

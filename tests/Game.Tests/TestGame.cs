@@ -38,6 +38,7 @@ public static class TestGame {
     public static void Restart() {
         UnityHost.Reset();
         strange.extensions.context.impl.Context.ResetAll();
+        GameProgressData._configuration = Configuration.HIGH;
         foreach (FieldInfo f in typeof(SharedContext).GetFields(BindingFlags.Static | BindingFlags.Public)) f.SetValue(null, null);
     }
 
@@ -48,4 +49,7 @@ public static class TestGame {
     }
 
     public static T Named<T>(string name) { return Named(name).GetComponent<T>(); }
+
+    /// <summary>What the live game context binds to the type.</summary>
+    public static T Bound<T>() { return ((EvliyaContext)strange.extensions.context.impl.Context.firstContext).injectionBinder.GetInstance<T>(); }
 }
