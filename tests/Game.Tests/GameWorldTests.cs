@@ -98,6 +98,15 @@ public class GameWorldTests {
     }
 
     [Fact]
+    public void FallingOntoTheFallTriggerKills() {
+        RunningGame();
+        hero.transform.position = new Vector3(hero.transform.position.x, -3, 0);
+        Game.Run("frames 30");
+        Assert.Equal(0, hero.currentLife);
+        Assert.Equal(State.StateType.DIE, HeroState);
+    }
+
+    [Fact]
     public void APlaceholderTakesFromItsPoolAndTheSliceGivesItBack() {
         RunningGame(240);
         LevelSlice slice = TestGame.Named("LevelSlices").GetComponentsInChildren<LevelSlice>().First(s => s.ID > 0);
