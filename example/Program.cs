@@ -150,6 +150,7 @@ public static class Game {
         if (value is string s) return s;
         if (value is System.Collections.IEnumerable list) return "[" + string.Join(", ", list.Cast<object>().Select(Format)) + "]";
         if (value is Achievement a) return "#" + a.ID + " " + a.description + (a.isTimed ? " (timed)" : "");
+        if (value is BoosterBehaviour.ActiveBooster b) return b.type + " x" + b.count + (b.isEnabled ? " on" : "");
         return value == null ? "null" : value.ToString();
     }
 }

@@ -52,7 +52,11 @@ public static partial class Scenes {
     static void RegisterBooster<T>(string name, string prices, string durations) where T : Booster {
         UnityHost.RegisterAsset("GameElements/Collectibles/" + name, () => {
             GameObject prefab = Obj(name);
+            SpriteOn(prefab);
+            Box(prefab, 1, 1, true);
+            if (typeof(T) == typeof(Wingo)) { Obj("Feet", prefab); Obj("Particles", prefab); }
             T booster = prefab.AddComponent<T>();
+            if (booster is Wingo wingo) { wingo.feet = prefab.transform.GetChild(0); wingo.particleSystemObject = prefab.transform.GetChild(1).gameObject; }
             booster.description = new Booster.Description {
                 iconSprite = blank,
                 prices = new List<string>(prices.Split(' ')),

@@ -85,13 +85,14 @@ namespace UnityEngine {
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             fixedAccumulator += Time.deltaTime;
+            StartNew();
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.timeScale > 0) {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
                 RunCoroutines(true);
             }
-            foreach (Behaviour b in Live()) if (!b.started && !b.destroyed) { b.started = true; Send(b, "Start"); }
+            StartNew();
             Broadcast("Update");
             foreach (AsyncOperation op in AsyncOperation.pending.ToList()) op.Tick();
             RunCoroutines(false);
@@ -101,6 +102,10 @@ namespace UnityEngine {
             Renderer.UpdateVisibility();
             FlushDestroys();
             Input.keysDown.Clear();
+        }
+        /// <summary>Start, before the first physics step and update of each new behaviour.</summary>
+        static void StartNew() {
+            foreach (Behaviour b in Live()) if (!b.started && !b.destroyed) { b.started = true; Send(b, "Start"); }
         }
         internal static void FlushDestroys() {
             while (pendingDestroy.Count > 0) {
