@@ -35,6 +35,8 @@ public static class Game {
     static readonly Assembly gameAssembly = typeof(SharedContext).Assembly;
 
     public static void Start() {
+        // Connection checks ping this machine, not the address the game names.
+        InternetConnectionUtil.pingAddress = "127.0.0.1";
         Scenes.Register();
         UnityHost.LoadScene("MenuScene");
         UnityHost.Frames(2);

@@ -76,6 +76,10 @@ namespace net.fendenor.mobile.evliya
 			commandBinder.Bind<LevelChangedSignal>().To<LevelChangedCommand>();
 			if (_gameType == GameType.TUTORIAL) {
 				injectionBinder.Bind<LevelSliceSettings>().ToValue(LevelSliceSettings.LoadSettingsFromFile());
+				// One pool per tutorial slice, named by its ID, as LevelSliceManager pools the game's.
+				foreach (GameObject slice in Resources.LoadAll<GameObject>("LevelSlices/Tutorial")) {
+					injectionBinder.Bind<IObjectPool<LevelSlice>>().ToValue(new ObjectPool<LevelSlice>(slice, 1)).ToName(slice.GetComponent<LevelSlice>().ID);
+				}
 				commandBinder.Bind<LevelSliceDidEnterCameraSignal>().To<TutorialLevelSliceCommand>();
 			} else {
 				commandBinder.Bind<LevelSliceDidEnterCameraSignal>().To<GenerateLevelSliceCommand>();

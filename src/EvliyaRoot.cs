@@ -13,14 +13,12 @@ namespace net.fendenor.mobile.evliya {
         }
 
         /// <summary>
-        /// The game's run starts a frame after the scene's views have started, so the load callback's
-        /// restore is applied first; the tutorial starts its own run.
+        /// The run starts a frame after the scene's views have started, so the load callback's restore
+        /// is applied first.
         /// </summary>
         private IEnumerator Start() {
             yield return null;
-            if (gameType == GameType.GAME) {
-                ((EvliyaContext)context).injectionBinder.GetInstance<GameDidStartSignal>().Dispatch();
-            }
+            ((EvliyaContext)context).injectionBinder.GetInstance<GameDidStartSignal>().Dispatch();
         }
     }
 }

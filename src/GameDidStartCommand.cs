@@ -26,6 +26,9 @@ namespace net.fendenor.mobile.evliya
 			}
 
 
+			// The revive at the run's end reads the result.
+			InternetConnectionUtil.CheckInternetConnection();
+
 			string playerType;
 			// A missing "isFirstGame" key marks the first game; it is stored so later games report
 			// "Returning".

@@ -48,7 +48,9 @@ namespace net.fendenor.mobile.evliya
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			configurationChangedSignal.RemoveListener(OnConfigurationChange);
+			// A coin that never left its pool was never injected.
+			if (configurationChangedSignal != null)
+				configurationChangedSignal.RemoveListener(OnConfigurationChange);
 		}
 		
 		void OnBecameVisible() 

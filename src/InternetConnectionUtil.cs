@@ -12,6 +12,10 @@ public class InternetConnectionUtil : MonoBehaviour {
     /// Stays false until a check finishes and is not updated while a ping is pending.
     /// </summary>
     public static bool isInternetConnectionEnabled = false;
+    /// <summary>
+    /// The address pinged to confirm a connection; a host may point it elsewhere.
+    /// </summary>
+    public static string pingAddress = "8.8.8.8";
 
     public static void CheckInternetConnection() {
         GameObject utilGameObject = new GameObject();
@@ -39,7 +43,7 @@ public class InternetConnectionUtil : MonoBehaviour {
         }
 
         if (network) {
-            Ping ping = new Ping("8.8.8.8");
+            Ping ping = new Ping(pingAddress);
             // The ping gets two seconds to complete before the connection counts as unavailable.
             StartCoroutine(CheckPing(ping, Time.time, 2f));
         }

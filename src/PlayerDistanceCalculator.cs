@@ -4,7 +4,7 @@ using strange.extensions.mediation.impl;
 namespace net.fendenor.mobile.evliya
 {
 	/// <summary>
-	/// Measures how far the hero has run, from an initial distance, and reports each new metre.
+	/// Measures how far the hero has run, from an initial distance, and reports the new metres.
 	/// </summary>
 	public class PlayerDistanceCalculator : View
 	{
@@ -33,9 +33,11 @@ namespace net.fendenor.mobile.evliya
 			_runDistance = Mathf.Abs(hero.transform.position.x - _startX);
 			int distance = (int)totalDistance;
 			if (distance > _reportedDistance) {
-				playerDidRunAchievementDistanceSignal.Dispatch(distance - _reportedDistance);
+				// Each new metre is counted once; the achievement signal follows with the same amount.
+				int newMetres = distance - _reportedDistance;
 				_reportedDistance = distance;
-				playerDidRunDistanceSignal.Dispatch(distance);
+				playerDidRunDistanceSignal.Dispatch(newMetres);
+				playerDidRunAchievementDistanceSignal.Dispatch(newMetres);
 			}
 		}
 	}

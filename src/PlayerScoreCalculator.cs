@@ -17,7 +17,6 @@ namespace net.fendenor.mobile.evliya
 		public PlayerDidScoreAchievementSignal playerDidScoreAchievementSignal { get; set; }
 
 		public int currentScore { get; set; }
-		private int _lastDistance = -1;
 
 		protected override void Start() {
 			base.Start();
@@ -29,18 +28,14 @@ namespace net.fendenor.mobile.evliya
 			base.OnDestroy();
 		}
 
-		void OnDistance(int distance) {
-			int points = _lastDistance < 0 ? 0 : distance - _lastDistance;
-			_lastDistance = distance;
-			if (points <= 0) {
-				return;
-			}
+		void OnDistance(int newMetres) {
+			int points = newMetres;
 			if (gameProgressData.hero != null && gameProgressData.hero.HasDoubleScoreBooster()) {
 				points *= 2;
 			}
 			currentScore += points;
+			playerDidScoreSignal.Dispatch(points);
 			playerDidScoreAchievementSignal.Dispatch(points);
-			playerDidScoreSignal.Dispatch(currentScore);
 		}
 	}
 }

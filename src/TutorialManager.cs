@@ -1,11 +1,12 @@
 using UnityEngine;
+using strange.extensions.context.impl;
 using strange.extensions.mediation.impl;
 
 namespace net.fendenor.mobile.evliya
 {
 	/// <summary>
-	/// Runs the tutorial steps in order; the game starts with the first one, and after the last the
-	/// player goes where the tutorial was started from.
+	/// Runs the tutorial steps in order, one with each slice that comes; after the last the player goes
+	/// where the tutorial was started from.
 	/// </summary>
 	public class TutorialManager : View
 	{
@@ -13,24 +14,33 @@ namespace net.fendenor.mobile.evliya
 		public enum TutorialType { Jump, DoubleJump, SwipeDown, SwipeRight, KillEnemy, Done }
 
 		[Inject]
-		public GameDidStartSignal gameDidStartSignal { get; set; }
-		[Inject]
 		public LoadSceneSignal loadSceneSignal { get; set; }
 
 		public InitiatorType initiator { get; set; }
 		public TutorialType nextTutorialType { get; private set; }
-		private bool _didStart;
+		private bool _didFinish;
 
 		public void StartTutorial() {
-			if (!_didStart) {
-				_didStart = true;
-				gameDidStartSignal.Dispatch();
-			}
 			if (nextTutorialType == TutorialType.Done) {
-				loadSceneSignal.Dispatch(initiator == InitiatorType.GameStart ? "GameScene" : "MenuScene", null, gameObject);
+				if (!_didFinish) {
+					_didFinish = true;
+					if (initiator == InitiatorType.GameStart) {
+						loadSceneSignal.Dispatch("GameScene", GameSceneDidLoad, gameObject);
+					} else {
+						loadSceneSignal.Dispatch("MenuScene", null, gameObject);
+					}
+				}
 				return;
 			}
+			Debug.Log("Tutorial step: " + nextTutorialType);
 			nextTutorialType++;
+		}
+
+		/// <summary>
+		/// The game after the tutorial counts as started from it.
+		/// </summary>
+		private static void GameSceneDidLoad() {
+			((EvliyaContext)Context.firstContext).injectionBinder.GetInstance<GameProgressData>().initiator = GameInitiatorType.IntroScreen;
 		}
 	}
 }

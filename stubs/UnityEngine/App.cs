@@ -11,7 +11,10 @@ namespace UnityEngine {
     public enum KeyCode { None, Escape, Space, Return }
 
     public sealed class Application {
-        public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+        /// <summary>The machine's network: reachable when an interface other than loopback is up.</summary>
+        public static NetworkReachability internetReachability {
+            get { return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+        }
         public static bool isEditor { get { return false; } }
         public static string persistentDataPath {
             get {
@@ -64,10 +67,12 @@ namespace UnityEngine {
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 
+    /// <summary>A real ping of the address: done once a reply has come back.</summary>
     public sealed class Ping {
-        public Ping(string address) { }
-        public bool isDone { get { return true; } }
-        public int time { get { return -1; } }
+        readonly System.Threading.Tasks.Task<System.Net.NetworkInformation.PingReply> reply;
+        public Ping(string address) { reply = new System.Net.NetworkInformation.Ping().SendPingAsync(address, 2000); }
+        public bool isDone { get { return reply.IsCompletedSuccessfully && reply.Result.Status == System.Net.NetworkInformation.IPStatus.Success; } }
+        public int time { get { return isDone ? (int)reply.Result.RoundtripTime : -1; } }
     }
 
     public sealed class Handheld { public static void Vibrate() { Debug.Log("Handheld.Vibrate"); } }

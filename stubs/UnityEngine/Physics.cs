@@ -81,8 +81,11 @@ namespace UnityEngine {
                     if (!(a.isTrigger || b.isTrigger)) { Land(a, b); Land(b, a); continue; }
                     if (!touching.Contains((a, b))) { SendAll(a.gameObject, "OnTriggerEnter2D", b); SendAll(b.gameObject, "OnTriggerEnter2D", a); }
                 }
+            // A pair ends with an exit only when the two have moved apart; a collider disabled or
+            // deactivated leaves without one.
+            var live = new HashSet<Collider2D>(all);
             foreach ((Collider2D a, Collider2D b) in touching.Where(p => !now.Contains(p)).ToList())
-                if (a && b && (a.isTrigger || b.isTrigger)) { SendAll(a.gameObject, "OnTriggerExit2D", b); SendAll(b.gameObject, "OnTriggerExit2D", a); }
+                if (live.Contains(a) && live.Contains(b) && (a.isTrigger || b.isTrigger)) { SendAll(a.gameObject, "OnTriggerExit2D", b); SendAll(b.gameObject, "OnTriggerExit2D", a); }
             touching.Clear();
             touching.UnionWith(now);
         }

@@ -37,10 +37,10 @@ public class GameRunTests {
         StartGame(240);
         GameProgressData progress = TestGame.Bound<GameProgressData>();
         Transform slices = TestGame.Named("LevelSlices").transform;
-        Assert.Contains(slices.Cast<Transform>(), s => s.GetComponent<LevelSlice>().ID > 0);
+        Assert.Contains(slices.GetComponentsInChildren<LevelSlice>(), s => s.ID > 0);
 
         Game.Run("frames 480");
-        Assert.Contains(slices.Cast<Transform>(), s => s.GetComponent<LevelSlice>().level == Level.BONUS);
+        Assert.Contains(slices.GetComponentsInChildren<LevelSlice>(), s => s.level == Level.BONUS);
         Assert.Equal(TimeZone.SUNSET, progress.timeZone);
         Assert.Equal(1, TestGame.Bound<LevelSliceManager>().currentDifficulty);
         Assert.Equal(6.5f, progress.playerSpeed);

@@ -22,6 +22,8 @@ public class PhoneServiceTests {
 
         string output = TestGame.Output(() => {
             Game.Run("call StartButton.StartButtonPressed");
+            Assert.False(AdmobService.shouldDisplayAd);
+            Game.Run("call LoadSceneSignal.Dispatch MenuScene null null");
             Game.Run("call StartButton.StartButtonPressed");
         });
         Assert.False(AdmobService.shouldDisplayAd);

@@ -76,6 +76,7 @@ public class RunItemsTests {
         Assert.Equal(Collectible.Type.ROLL, TestGame.Named("BoosterIndicators").GetComponentInChildren<BoosterIndicator>().activeBooster.type);
 
         // Shield: an enemy's blow takes no life.
+        RunningGame();
         Ahead<ShieldBooster>(1.5f, 0.2f);
         Game.Run("frames 20");
         EgyptFedai fedai = TestGame.Bound<LevelPrefabContainer>().egyptPrefabs.fedaiPool.GetReusable();
@@ -85,6 +86,7 @@ public class RunItemsTests {
         Assert.Equal(lives, hero.currentLife);
 
         // Golden axe: ten more damage, so an enemy of eleven lives falls to one throw.
+        RunningGame();
         Ahead<GoldenAxeBooster>(1.5f, 0.2f);
         Game.Run("frames 20");
         Vezir vezir = TestGame.Bound<LevelPrefabContainer>().egyptPrefabs.vezirPool.GetReusable();
@@ -96,6 +98,7 @@ public class RunItemsTests {
         Assert.Equal(0, vezir.currentLife);
 
         // Wingo: the hero flies and changes lanes with Up and Down; when it is over he falls.
+        RunningGame();
         Ahead<Wingo>(1.5f, 0.2f);
         Game.Run("frames 20");
         Assert.Equal(State.StateType.FLY, TestGame.Bound<IStateController>().currentState.type);
@@ -132,7 +135,7 @@ public class RunItemsTests {
         string output = TestGame.Output(() => {
             for (int i = 0; i < mission.targetCount; i++) {
                 switch (mission) {
-                    case DistanceAchievement _: TestGame.Bound<PlayerDidRunAchievementDistanceSignal>().Dispatch(1); break;
+                    case DistanceAchievement _: TestGame.Bound<PlayerDidRunDistanceSignal>().Dispatch(1); break;
                     case BoosterAchievement booster: TestGame.Bound<BoosterActivatedSignal>().Dispatch(new BoosterBehaviour.ActiveBooster(booster.type)); break;
                     case ActionAchievement action when action.action == Achievement.Action.COLLECT:
                         TestGame.Bound<CollectibleCollectedSignal>().Dispatch(Ahead<Gold>(30, 10)); break;
