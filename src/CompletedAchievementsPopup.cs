@@ -32,11 +32,14 @@ namespace net.fendenor.mobile.evliya
 			gameObject.SetActive(true);
 		}
 
+		/// <summary>
+		/// The gifts start their flight while the popup is still shown, then it hides.
+		/// </summary>
 		public void CloseButtonPressed() {
-			gameObject.SetActive(false);
 			if (_onClosed != null) {
 				_onClosed();
 			}
+			gameObject.SetActive(false);
 		}
 	}
 }

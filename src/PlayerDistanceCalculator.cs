@@ -15,7 +15,14 @@ namespace net.fendenor.mobile.evliya
 		[Inject]
 		public PlayerDidRunAchievementDistanceSignal playerDidRunAchievementDistanceSignal { get; set; }
 
-		public int initialDistance { get; set; }
+		private int _initialDistance;
+		/// <summary>
+		/// A restored run's metres: they were reported in that run, so they are not reported again.
+		/// </summary>
+		public int initialDistance {
+			get { return _initialDistance; }
+			set { _initialDistance = value; _reportedDistance = value; }
+		}
 		public float totalDistance { get { return initialDistance + _runDistance; } }
 
 		private float _startX;
