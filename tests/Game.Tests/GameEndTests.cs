@@ -6,17 +6,10 @@ using UnityEngine;
 using Xunit;
 
 public class GameEndTests {
-    static Hero hero { get { return TestGame.Bound<GameProgressData>().hero; } }
+    static Hero hero { get { return TestGame.hero; } }
     static GameProgressData progress { get { return TestGame.Bound<GameProgressData>(); } }
-    static State.StateType HeroState { get { return TestGame.Bound<IStateController>().currentState.type; } }
-
-    static string RunningGame(int frames = 60) {
-        string dir = TestGame.Start();
-        SharedContext.dataService.SetValue("didShowTutorial", true);
-        Game.Run("call StartButton.StartButtonPressed");
-        Game.Run("frames " + frames);
-        return dir;
-    }
+    static State.StateType HeroState { get { return TestGame.HeroState; } }
+    static string RunningGame(int frames = 60) { return TestGame.RunningGame(frames); }
 
     /// <summary>The hero drops onto the fall trigger; the death clip ends a second later.</summary>
     static void Die() {

@@ -5,15 +5,12 @@ using UnityEngine;
 using Xunit;
 
 public class GameWorldTests {
-    static State.StateType HeroState { get { return TestGame.Bound<IStateController>().currentState.type; } }
-    static Hero hero { get { return TestGame.Bound<GameProgressData>().hero; } }
+    static State.StateType HeroState { get { return TestGame.HeroState; } }
+    static Hero hero { get { return TestGame.hero; } }
 
     /// <summary>A running game, its hero on the ground; the actions it reports are gathered.</summary>
     static List<Achievement.Action> RunningGame(int frames = 60) {
-        TestGame.Start();
-        SharedContext.dataService.SetValue("didShowTutorial", true);
-        Game.Run("call StartButton.StartButtonPressed");
-        Game.Run("frames " + frames);
+        TestGame.RunningGame(frames);
         var actions = new List<Achievement.Action>();
         TestGame.Bound<PlayerDidPerformActionSignal>().AddListener((action, target) => actions.Add(action));
         return actions;

@@ -5,17 +5,9 @@ using UnityEngine;
 using Xunit;
 
 public class RunItemsTests {
-    static Hero hero { get { return TestGame.Bound<GameProgressData>().hero; } }
+    static Hero hero { get { return TestGame.hero; } }
     static GameProgressData progress { get { return TestGame.Bound<GameProgressData>(); } }
-
-    static string RunningGame(int frames = 60) {
-        TestGame.Start();
-        SharedContext.dataService.SetValue("didShowTutorial", true);
-        return TestGame.Output(() => {
-            Game.Run("call StartButton.StartButtonPressed");
-            Game.Run("frames " + frames);
-        });
-    }
+    static void RunningGame(int frames = 60) { TestGame.RunningGame(frames); }
 
     /// <summary>A pooled object put in the hero's way, dx ahead and dy above.</summary>
     static T Ahead<T>(float dx, float dy) where T : MonoBehaviour, IPoolable {
@@ -113,6 +105,25 @@ public class RunItemsTests {
         Assert.Null(Active(Collectible.Type.WINGO));
         Assert.NotEqual(State.StateType.FLY, TestGame.Bound<IStateController>().currentState.type);
         Assert.NotNull(TestGame.Named("ImmortalGround(Clone)"));
+    }
+
+    [Fact]
+    public void ABoosterPickedUpBeforeTheRunIsStoredAndUsedFromItsIndicator() {
+        RunningGame(0);
+        Ahead<MagnetBooster>(0, 0);
+        Game.Run("frames 30");
+        Assert.True(progress.didGameStart);
+        Assert.Contains(Collectible.Type.MAGNET, progress.boostersBought);
+        BoosterBehaviour.ActiveBooster magnet = Active(Collectible.Type.MAGNET);
+        Assert.False(magnet.isEnabled);
+        BoosterIndicator indicator = TestGame.Named("BoosterIndicators").GetComponentsInChildren<BoosterIndicator>()
+            .Single(i => i.activeBooster.type == Collectible.Type.MAGNET);
+        Assert.True(indicator.useButton.gameObject.activeSelf);
+
+        indicator.UseBoosterButtonClicked();
+        Assert.True(magnet.isEnabled);
+        Assert.Equal(0, magnet.count);
+        Assert.False(indicator.useButton.gameObject.activeSelf);
     }
 
     [Fact]

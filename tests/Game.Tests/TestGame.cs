@@ -50,6 +50,18 @@ public static class TestGame {
 
     public static T Named<T>(string name) { return Named(name).GetComponent<T>(); }
 
+    /// <summary>A start after the first, whose tutorial is shown, into a game that has run the frames.</summary>
+    public static string RunningGame(int frames = 60) {
+        string dir = Start();
+        SharedContext.dataService.SetValue("didShowTutorial", true);
+        Game.Run("call StartButton.StartButtonPressed");
+        Game.Run("frames " + frames);
+        return dir;
+    }
+
+    public static Hero hero { get { return Bound<GameProgressData>().hero; } }
+    public static State.StateType HeroState { get { return Bound<IStateController>().currentState.type; } }
+
     /// <summary>What the live game context binds to the type.</summary>
     public static T Bound<T>() { return ((EvliyaContext)strange.extensions.context.impl.Context.firstContext).injectionBinder.GetInstance<T>(); }
 }
