@@ -24,6 +24,7 @@ namespace net.fendenor.mobile.evliya
 		public ConfigurationChangedSignal configurationChangedSignal { get; set; }
 
 		private Sprite _initialSprite;
+		private GoldAnimator _goldAnimator;
 		public SpriteRenderer spriteRenderer { get; private set; }
 
 		protected override void Awake()
@@ -55,6 +56,10 @@ namespace net.fendenor.mobile.evliya
 		
 		void OnBecameVisible() 
 		{
+			// The scene's animator spins the coins that can be seen.
+			_goldAnimator = FindObjectOfType<GoldAnimator>();
+			if (_goldAnimator != null)
+				_goldAnimator.RegisterGold(this);
 		}
 
 		private void OnConfigurationChange(Configuration newConfig)
@@ -69,6 +74,8 @@ namespace net.fendenor.mobile.evliya
 		{
 			// Clears any magnet pull, so a reused coin does not fly toward the old magnet.
 			GetComponent<MagneticMaterial>().ResetState();
+			if (_goldAnimator != null)
+				_goldAnimator.UnregisterGold(this);
 		}
 
 		public override void PrepareForReuse()
