@@ -7,14 +7,17 @@ namespace net.fendenor.mobile.evliya
     /// </summary>
     public class PlatformPlaceholder : Placeholder
     {
+        /// <summary>
+        /// The platform is placed here, not by the base: its look depends on its height in the slice,
+        /// and the look may lower it, which a later placement would undo.
+        /// </summary>
         protected override Transform getActualObject()
         {
             Platform platform = injectionBinder.GetInstance<IObjectPool<Platform>>().GetReusable();
-            // The platform's look depends on its height in the slice, so it is placed first.
             platform.transform.SetParent(transform.parent);
             platform.transform.position = transform.position;
             platform.UpdateSprite(GetComponent<BoxCollider2D>().size);
-            return platform.transform;
+            return null;
         }
     }
 }

@@ -26,7 +26,7 @@ public class GameWorldTests {
         Assert.True(hero.transform.position.y > 4);
         Game.Run("frames 40");
         Assert.Equal(State.StateType.RUN, HeroState);
-        Assert.Equal(0.5f, hero.transform.position.y, 1);
+        Assert.Equal(0.2f, hero.transform.position.y, 1);
         Assert.Equal(new[] { Achievement.Action.JUMP }, actions);
     }
 
@@ -49,11 +49,11 @@ public class GameWorldTests {
         Assert.Empty(actions);
         Game.Run("call InputManager.Up");
         Game.Run("frames 70");
-        Assert.Equal(3.5f, hero.transform.position.y, 1);
+        Assert.Equal(3.2f, hero.transform.position.y, 1);
 
         Game.Run("call InputManager.Down");
         Game.Run("frames 30");
-        Assert.Equal(0.5f, hero.transform.position.y, 1);
+        Assert.Equal(0.2f, hero.transform.position.y, 1);
         Assert.Equal(State.StateType.RUN, HeroState);
         Assert.Contains(Achievement.Action.JUMP_DOWN, actions);
     }
