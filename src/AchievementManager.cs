@@ -37,7 +37,9 @@ namespace net.fendenor.mobile.evliya
 		public AchievementManager(List<Achievement> newTimedAchievements)
 		{
 			this.timedActivementDurationInMin = 0;
+			this.allAchievements = new List<Achievement>();
 			this.activeTimedAchievements = newTimedAchievements;
+			this.activeUntimedAchievements = new List<Achievement>();
 		}
 		
 		[Inject]

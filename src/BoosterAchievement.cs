@@ -3,11 +3,13 @@ using strange.extensions.signal.impl;
 namespace net.fendenor.mobile.evliya
 {
     /// <summary>
-    /// Counts booster activations that match the "object" and "action" values read from JSON.
+    /// Counts booster activations (USE) or pickups (COLLECT) of the type in the "object" value read
+    /// from JSON.
     /// </summary>
     public class BoosterAchievement : Achievement
     {
         [Inject] public BoosterActivatedSignal boosterActivatedSignal { get; set; }
+        [Inject] public BoosterCollectedSignal boosterCollectedSignal { get; set; }
 
         public Collectible.Type type { get; protected set; }
 
@@ -47,10 +49,12 @@ namespace net.fendenor.mobile.evliya
             if (isActive)
             {
                 boosterActivatedSignal.AddListener(OnBoosterActivated);
+                boosterCollectedSignal.AddListener(OnBoosterCollected);
             }
             else
             {
                 boosterActivatedSignal.RemoveListener(OnBoosterActivated);
+                boosterCollectedSignal.RemoveListener(OnBoosterCollected);
             }
         }
 
@@ -61,13 +65,15 @@ namespace net.fendenor.mobile.evliya
 
         void OnBoosterActivated (BoosterBehaviour.ActiveBooster activeBooster)
         {
-            // A COLLECT achievement counts every dispatched booster. Only USE also requires the
-            // booster type to match.
-            if(action == Action.COLLECT)
+            if (action == Action.USE && type == activeBooster.type)
             {
                 IncreaseCount (1);
             }
-            else if (action == Action.USE && type == activeBooster.type)
+        }
+
+        void OnBoosterCollected (BoosterBehaviour.ActiveBooster activeBooster)
+        {
+            if (action == Action.COLLECT && type == activeBooster.type)
             {
                 IncreaseCount (1);
             }

@@ -106,12 +106,12 @@ namespace net.fendenor.mobile.evliya
                 boosterOnList = activeBoosters[activeBoosters.IndexOf(booster)];
                 boosterOnList.count++;
                 // Picking one up while it runs restarts its timer; otherwise it turns on again
-                // with its old remaining time.
+                // with its old remaining time, except ROLL, which starts only on request.
                 if (boosterOnList.isEnabled)
                 {
                     boosterOnList.Reset();
                 }
-                else
+                else if (boosterOnList.type != Collectible.Type.ROLL)
                 {
                     boosterOnList.isEnabled = true;
                 }

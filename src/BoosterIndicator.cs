@@ -49,6 +49,7 @@ namespace net.fendenor.mobile.evliya
 			boosterActivatedSignal.AddListener (OnBoosterActive);
 			boosterExpiredSignal.AddListener (OnBoosterExpire);
 			countImage.gameObject.SetActive (true);
+			countText.text = activeBooster.count.ToString ("N0");
 			useButtonText.text = localizationManager.GetLocalizedString ("USE_BUTTON_TEXT");
 			// SetBooster has to run before Start, which happens when the container sets it right
 			// after Instantiate; otherwise activeBooster is unset here.

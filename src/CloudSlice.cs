@@ -21,6 +21,12 @@ namespace net.fendenor.mobile.evliya
 		{
 			Sprite[] levelCloudSprites = newAssets.clouds;
 
+			// With no cloud sprites the cloud keeps its old sprite and gets no thunder.
+			if (levelCloudSprites == null || levelCloudSprites.Length == 0)
+			{
+				return;
+			}
+
 			// Pick another sprite if the index is out of bounds
 			if (_cloudSpriteArrayIndex >= levelCloudSprites.Length)
 			{
@@ -31,6 +37,7 @@ namespace net.fendenor.mobile.evliya
 
 			if (gameProgressData.isRaining && ShouldSpawnThunder())
 			{
+				StopCoroutine("SpawnThunder");
 				StartCoroutine("SpawnThunder");
 			}
 		}
@@ -91,7 +98,7 @@ namespace net.fendenor.mobile.evliya
 			Sprite[] levelCloudSprites = levelAssetContainer.currentLevelAssets.clouds;
 
 			// With no cloud sprites the cloud keeps its old sprite and gets no thunder.
-			if (levelCloudSprites == null)
+			if (levelCloudSprites == null || levelCloudSprites.Length == 0)
 			{
 				return;
 			}

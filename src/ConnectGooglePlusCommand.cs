@@ -30,6 +30,9 @@ namespace net.fendenor.mobile.evliya
         {
 			if(!googlePlusService.isLoggedIn) { 
                 googlePlusService.Login(OnLogin);
+            } else {
+				googlePlusConnectResponseSignal.Dispatch(true);
+                Release();
             }
         }
 		

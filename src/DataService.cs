@@ -37,13 +37,16 @@ namespace net.fendenor.mobile.evliya {
 		}
 		
 		/// <summary>
-		/// Hashtable.Add throws on a duplicate key, so an existing entry is removed first.
+		/// Hashtable.Add throws on a duplicate key, so an existing entry is removed first. Waits for a
+		/// running write, which reads the same table.
 		/// </summary>
 		public void SetValue(object key, object value){
-			if(_values.ContainsKey(key))
-				_values.Remove(key);
+			lock (_writeLock) {
+				if(_values.ContainsKey(key))
+					_values.Remove(key);
 
-			_values.Add(key,value);
+				_values.Add(key,value);
+			}
 		}
 		
 		/// <summary>
@@ -55,7 +58,9 @@ namespace net.fendenor.mobile.evliya {
 		}
 		
 		public void Save(){
-			fileIO.Save(filePath,_values);
+			lock (_writeLock) {
+				fileIO.Save(filePath,_values);
+			}
 		}
 		
 		public void SaveAsync(){

@@ -25,7 +25,7 @@ namespace net.fendenor.mobile.evliya
 				typeof(GroundedChangedSignal), typeof(VerticalVelocityBelowZeroSignal), typeof(TapSignal),
 				typeof(SwipeSignal), typeof(SlideEndSignal), typeof(PlayerLifeZeroSignal),
 				typeof(WingoBoosterOverSignal), typeof(PlayerLostLifeSignal), typeof(PlayerDidFallDownSignal),
-				typeof(BoosterCollectedSignal), typeof(BoosterExpiredSignal), typeof(BoosterUseButtonPressedSignal),
+				typeof(BoosterExpiredSignal), typeof(BoosterUseButtonPressedSignal),
 				typeof(ConfigurationChangedSignal), typeof(FPSIsBelowThresholdSignal), typeof(WeatherChangedSignal),
 				typeof(LevelPositionIsResetSignal), typeof(PlayerDiedSignal));
 

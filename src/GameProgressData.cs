@@ -653,6 +653,11 @@ namespace net.fendenor.mobile.evliya {
 					// progressHolder for OnGameStart.
 					ProgressHolder progressHolder = fileIO.Load(text, false) as ProgressHolder;
 					File.Delete(text);
+					// A file that could not be read as a saved run restores nothing.
+					if (progressHolder == null)
+					{
+						return;
+					}
 					this.progressHolder = progressHolder;
 					goldCollected = progressHolder.goldCollected;
 					enemyKilled = progressHolder.enemyKilled;

@@ -27,7 +27,8 @@ namespace net.fendenor.mobile.evliya {
 		
 		public void UserActivityWillSave(string msg) {
 			Debug.Log ("UserActivityWillSave");
-			StartButton startButton = GameObject.Find ("Root").GetComponentInChildren<StartButton> ();
+			GameObject root = GameObject.Find ("Root");
+			StartButton startButton = root != null ? root.GetComponentInChildren<StartButton> () : null;
 			bool isStartingGame = startButton != null && startButton.isLoadingGame;
 			if (gameProgressData != null && !isStartingGame) {
 				gameProgressData.SaveProgressData();

@@ -36,7 +36,7 @@ namespace net.fendenor.mobile.evliya
 
         public virtual void PrepareForReuse()
         {
-           
+            didHitToPlayer = false;
         }
 
         public virtual void RecycleSelf()

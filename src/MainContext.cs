@@ -33,7 +33,7 @@ namespace net.fendenor.mobile.evliya
 				typeof(GameDidStartSignal), typeof(PlayerDidPerformActionSignal), typeof(CollectibleCollectedSignal),
 				typeof(PotionUsedSignal), typeof(EscapedCrowSignal), typeof(PlayerDidScoreSignal),
 				typeof(PlayerDidScoreAchievementSignal), typeof(BoosterActivatedSignal), typeof(PlayerDidRunDistanceSignal),
-				typeof(PlayerDidRunAchievementDistanceSignal), typeof(PlayerDidKillEnemySignal));
+				typeof(PlayerDidRunAchievementDistanceSignal), typeof(PlayerDidKillEnemySignal), typeof(BoosterCollectedSignal));
 
 			// PlayerModel listens once, so every context's achievements complete on the same signal.
 			injectionBinder.Bind<AchievementCompletedSignal>().ToSingleton().CrossContext();

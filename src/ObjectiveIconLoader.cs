@@ -109,15 +109,14 @@ namespace net.fendenor.mobile.evliya
         }
 
         /// <summary>
-        /// Returns the icon for a group, falling back to the shared sprite when the stored entry is
-        /// null.
+        /// Returns the icon for a group, falling back to the shared sprite when the group has no
+        /// entry or the stored entry is null.
         /// </summary>
         public Sprite GetAchievementIcon(Achievement.Group achievementGroup)
         {
             string groupKey = achievementGroup.ToString();
-            // The indexer throws KeyNotFoundException for a group that was never added, so the
-            // fallback below is reached only for a null entry.
-            Sprite achievemntIcon = iconDictionary[groupKey];
+            Sprite achievemntIcon;
+            iconDictionary.TryGetValue(groupKey, out achievemntIcon);
 
             if(achievemntIcon != null)
             {

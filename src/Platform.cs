@@ -65,11 +65,11 @@ namespace net.fendenor.mobile.evliya
             midSection.renderer.material.mainTextureScale = new Vector2(textureScaleX, 0.99f);
             midSection.localScale = new Vector3(midSectionScaledWidth, midSection.localScale.y, 1.0f);
 
-            // The caps overlap the middle by 0.01 to hide seams. The right cap is offset by
-            // leftWidth, so the caps only line up when both are the same width.
+            // The caps overlap the middle by 0.01 to hide seams. Each cap is offset by its own
+            // width.
             leftSection.localPosition = new Vector3(-(midSectionScaledWidth / 2) - (leftWidth / 2) + 0.01f, 0.0f, 0.0f);
             midSection.localPosition = Vector3.zero;
-            rightSection.localPosition = new Vector3((midSectionScaledWidth / 2) + (leftWidth / 2) - 0.01f, 0.0f, 0.0f);
+            rightSection.localPosition = new Vector3((midSectionScaledWidth / 2) + (rightWidth / 2) - 0.01f, 0.0f, 0.0f);
 
             // The collider is 0.6 wider than the visual width.
             _boxCollider.size = new Vector2(scale.x + 0.6f, _boxCollider.size.y);

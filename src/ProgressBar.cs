@@ -28,7 +28,7 @@ namespace net.fendenor.mobile.evliya
             {
                 // Each frame moves the bar by the remaining distance divided by the frames left,
                 // estimated from the last frame time.
-                float ratio = (animationDuration - currentDuration) / Time.deltaTime;
+                float ratio = (animationDuration - currentDuration) / Time.unscaledDeltaTime;
                 float increaseAmount = (targetProgress - tempProgress) / ratio;
 
                 currentDuration += Time.unscaledDeltaTime;

@@ -79,8 +79,8 @@ namespace net.fendenor.mobile.evliya
         void AnimateToColor(Color color, Vector3 scale, int newAmount)
         {
 
-            // While an animation runs, a change in the same direction only updates after it ends;
-            // only a reversal restarts it.
+            // While an animation runs, a change in the same direction is set at once under the
+            // running highlight; only a reversal restarts it.
             if (!_isAnimating)
             {
                 StartCoroutine(AnimationCoroutine(text, color, scale, 1));
@@ -93,6 +93,10 @@ namespace net.fendenor.mobile.evliya
                 StopAnimations();
                 // After StopAnimations clears _isAnimating, this call starts a fresh animation.
                 AnimateToColor(color, scale, newAmount);
+            }
+            else
+            {
+                SetAmount(newAmount);
             }
         }
 

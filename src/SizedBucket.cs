@@ -27,11 +27,11 @@ namespace net.fendenor.mobile.evliya
         {
             int nextSize = _backingQueue.Count + 1;
 
-            // Removal happens when the new count would reach maxSize, so at most maxSize minus 1
-            // items are kept: with maxSize 3, a third Add leaves two items.
-            if (nextSize >= maxSize)
+            // Removal happens when the new count would pass maxSize, so at most maxSize items are
+            // kept: with maxSize 3, a fourth Add leaves three items.
+            if (nextSize > maxSize)
             {
-                // Dequeue throws on an empty queue, which happens here when maxSize is 1 or less.
+                // Dequeue throws on an empty queue, which happens here when maxSize is below 1.
                 _backingQueue.Dequeue();
             }
 

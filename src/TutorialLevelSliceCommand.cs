@@ -57,9 +57,9 @@ namespace net.fendenor.mobile.evliya {
             GameObject newSliceObject = injectionBinder.GetInstance<IObjectPool<LevelSlice>>(id).GetReusable().gameObject; 
             gameProgressData.nextLevelSlice = newSliceObject;
             GenerateLevel(newSliceObject, gameProgressData.nextPlatformLevel);
-            // Here _manager is used without a null check, although id selection above allows it to
-            // be null.
-            _manager.StartTutorial();
+            if(_manager != null) {
+                _manager.StartTutorial();
+            }
         }
         
         private void GenerateLevel(GameObject newSliceObject, Level level) {

@@ -19,7 +19,7 @@ namespace UnityEngine {
         internal class Timer { public MonoBehaviour owner; public string method; public float time; }
         internal class Routine {
             public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>();
-            public object waitFor; public float resumeAt; public bool fixedWait;
+            public object waitFor; public float resumeAt; public bool fixedWait; public string method;
         }
 
         internal static MethodInfo FindMessage(Type type, string name, int argc) {

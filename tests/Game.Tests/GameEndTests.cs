@@ -122,7 +122,7 @@ public class GameEndTests {
 
     [Fact]
     public void AHandOffStartRestoresTheSavedRun() {
-        RunningGame(300);
+        string dir = RunningGame(300);
         Game.Run("call ScoreBar.PauseButtonPressed");
         int meters = progress.metersRun, score = progress.currentScore;
         Game.Run("call PauseView.QuitButtonPressed");
@@ -134,6 +134,15 @@ public class GameEndTests {
         Game.Run("frames 2");
         Assert.Equal(meters, progress.metersRun);
         Assert.Equal(score, progress.currentScore);
+
+        // A save that cannot be read restores nothing, and the game runs.
+        Game.Run("call LoadSceneSignal.Dispatch MenuScene null null");
+        Game.Run("frames 2");
+        File.WriteAllText(Path.Combine(dir, "StateInfo.dat"), "not a saved run");
+        string output = TestGame.Output(() => Game.Run("call HandoffServiceListener.OnContinuationFromState x"));
+        Game.Run("frames 60");
+        Assert.DoesNotContain("NullReferenceException", output);
+        Assert.Equal(State.StateType.RUN, HeroState);
     }
 
     [Fact]

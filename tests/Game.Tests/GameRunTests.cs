@@ -32,6 +32,17 @@ public class GameRunTests {
     }
 
     [Fact]
+    public void ASizedBucketKeepsItsNewestItems() {
+        var one = new SizedBucket<int>(1);
+        one.Add(1);
+        one.Add(2);
+        Assert.Equal(new[] { 2 }, one);
+        var three = new SizedBucket<int>(3);
+        for (int i = 1; i <= 4; i++) three.Add(i);
+        Assert.Equal(new[] { 2, 3, 4 }, three);
+    }
+
+    [Fact]
     public void SlicesFollowTheCameraAndTheBonusSliceChangesTheLevel() {
         TestGame.Start();
         StartGame(240);

@@ -132,6 +132,38 @@ public class GameWorldTests {
     }
 
     [Fact]
+    public void ACrowThatHitTheShieldedHeroEscapesWhenReused() {
+        RunningGame();
+        int escaped = 0;
+        TestGame.Bound<EscapedCrowSignal>().AddListener(() => escaped++);
+        TestGame.Bound<IObjectPool<ShieldBooster>>().GetReusable().transform.position = hero.transform.position + new Vector3(1.5f, 0.2f, 0);
+        Game.Run("frames 20");
+        IObjectPool<Karga> crows = TestGame.Bound<IObjectPool<Karga>>();
+        Karga hit = crows.GetReusable();
+        hit.transform.position = hero.transform.position + new Vector3(4, 0.5f, 0);
+        Game.Run("frames 120");
+        Assert.True(hit.isPooled);
+        Assert.Equal(0, escaped);
+
+        Karga other = crows.GetReusable();
+        Assert.Same(hit, crows.GetReusable());
+        foreach (Karga crow in new[] { other, hit }) crow.transform.position = hero.transform.position + new Vector3(8, 6, 0);
+        Game.Run("frames 120");
+        Assert.Equal(2, escaped);
+    }
+
+    [Fact]
+    public void ACloudKeepsItsSpriteInALevelWithoutClouds() {
+        RunningGame();
+        CloudSlice cloud = TestGame.Bound<IObjectPool<CloudSlice>>().GetReusable();
+        Sprite sprite = cloud.GetComponent<SpriteRenderer>().sprite;
+        LevelAssets noClouds = new GameObject("NoClouds").AddComponent<NilAssets>();
+        noClouds.clouds = new Sprite[0];
+        cloud.OnLevelChange(noClouds);
+        Assert.Same(sprite, cloud.GetComponent<SpriteRenderer>().sprite);
+    }
+
+    [Fact]
     public void ALowFrameRateLowersTheQuality() {
         RunningGame();
         var changes = new List<Configuration>();

@@ -43,6 +43,11 @@ public class MenuScreenTests {
         Assert.True(succeeded);
         Assert.Equal(6000, Player.GetGoldAmount());
         Assert.Equal("6,000", TestGame.Named<Resource>("Gold Resource").text.text);
+
+        // A second purchase while the counter still flashes for the first.
+        Unibiller.ApproveNextPurchaseForTest("receipt");
+        Game.Run("call GoldPurchaseView.BuyButtonPressed Chip002");
+        Assert.Equal("11,000", TestGame.Named<Resource>("Gold Resource").text.text);
     }
 
     [Fact]
@@ -97,6 +102,8 @@ public class MenuScreenTests {
             Assert.Equal(missions.activeUntimedAchievements[i].description, TestGame.Named<Objective>("UntimedObjective" + (i + 1)).description.text);
         }
         Assert.Matches(@"^0[34]:\d\d:\d\d$", TestGame.Named<ObjectivesPanel>("ObjectivesPanel").remainingTimeText.text);
+        // A mission of an unknown group gets the fallback icon.
+        Assert.NotNull(SharedContext.objectiveIconLoader.GetAchievementIcon(Achievement.Group.UNKNOWN));
     }
 
     [Fact]
@@ -157,5 +164,11 @@ public class MenuScreenTests {
         Application.systemLanguage = SystemLanguage.Turkish;
         Game.Start();
         Assert.Equal("Başla", TestGame.Named<Text>("StartText").text);
+
+        // Entries inside a block comment are not loaded.
+        UnityHost.RegisterAsset("Localizables.Commented", () => new TextAsset("/*\n\"GO\" = \"Old\";\n\"GO\" = \"Older\";\n*/\n\"GO\" = \"Go\";\n"));
+        var localization = new net.fendenor.mobile.localization.LocalizationManager();
+        localization.LoadLocalizationFile("Localizables.Commented");
+        Assert.Equal("Go", localization.GetLocalizedString("GO"));
     }
 }

@@ -25,4 +25,11 @@ public class MenuStartTests {
         Assert.Equal(timed, SharedContext.achievementManager.activeTimedAchievements.Select(a => a.ID));
         Assert.Equal(untimed, SharedContext.achievementManager.activeUntimedAchievements.Select(a => a.ID));
     }
+
+    [Fact]
+    public void AManagerGivenItsTimedMissionsHasNoUntimedOnes() {
+        var missions = new AchievementManager(new System.Collections.Generic.List<Achievement>());
+        Assert.Empty(missions.allActiveAchievements);
+        Assert.True(missions.AreUntimedAchievementsCompleted());
+    }
 }

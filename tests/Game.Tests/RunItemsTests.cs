@@ -54,6 +54,12 @@ public class RunItemsTests {
         // The roll picked up before the run is kept, unused, for the end.
         Assert.Equal(new[] { Collectible.Type.ROLL }, progress.boostersBought);
         Assert.False(Active(Collectible.Type.ROLL).isEnabled);
+        // A second roll is stacked, not used.
+        Object.Instantiate((GameObject)Resources.Load("GameElements/Collectibles/Roll")).transform.position = hero.transform.position + new Vector3(1.5f, 0.2f, 0);
+        Game.Run("frames 20");
+        Assert.Equal(2, Active(Collectible.Type.ROLL).count);
+        Assert.False(Active(Collectible.Type.ROLL).isEnabled);
+        Assert.NotEqual(State.StateType.ROLL, TestGame.HeroState);
 
         // Magnet: gold beside the path is pulled in.
         Ahead<MagnetBooster>(1.5f, 0.2f);
@@ -124,6 +130,20 @@ public class RunItemsTests {
         Assert.True(magnet.isEnabled);
         Assert.Equal(0, magnet.count);
         Assert.False(indicator.useButton.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ACollectMissionCountsPickupsOfItsBoosterOnly() {
+        RunningGame();
+        BoosterAchievement mission = TestGame.Bound<BoosterAchievement>();
+        mission.PopulateWithJSON(SimpleJSON.JSONNode.Parse("{\"id\":99,\"type\":\"booster\",\"object\":\"magnet\",\"action\":\"collect\",\"count\":3,\"description\":\"ACH_USE_MAGNET\"}"));
+        mission.SetActive(true);
+        Ahead<ShieldBooster>(1.5f, 0.2f);
+        Game.Run("frames 20");
+        Assert.Equal(0, mission.currentCount);
+        Ahead<MagnetBooster>(1.5f, 0.2f);
+        Game.Run("frames 20");
+        Assert.Equal(1, mission.currentCount);
     }
 
     [Fact]

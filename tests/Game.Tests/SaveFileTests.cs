@@ -36,6 +36,36 @@ public class SaveFileTests {
         Assert.Equal(7, dataService.GetValue("potion_dsk"));
     }
 
+    /// <summary>Writes slowly, noting overlapping writes and changes to the table while it writes.</summary>
+    class SlowFileIO : IFileIO {
+        public readonly System.Threading.ManualResetEvent writing = new System.Threading.ManualResetEvent(false);
+        public int writers, overlaps, changedWhileWriting;
+        public void Save(string filePath, object data) {
+            if (System.Threading.Interlocked.Increment(ref writers) > 1) overlaps++;
+            int count = ((Hashtable)data).Count;
+            writing.Set();
+            System.Threading.Thread.Sleep(200);
+            if (((Hashtable)data).Count != count) changedWhileWriting++;
+            System.Threading.Interlocked.Decrement(ref writers);
+        }
+        public void Save(string filePath, object data, bool encrypt) { Save(filePath, data); }
+        public object Load(string filePath) { return null; }
+        public object Load(string filePath, bool encrypt) { return null; }
+    }
+
+    [Fact]
+    public void AValueSetOrASaveDuringABackgroundSaveWaitsForIt() {
+        TestGame.Fresh();
+        var fileIO = new SlowFileIO();
+        var dataService = new DataService { fileIO = fileIO };
+        dataService.SaveAsync();
+        fileIO.writing.WaitOne();
+        dataService.SetValue("gold_dsk", 1);
+        dataService.Save();
+        Assert.Equal(0, fileIO.changedWhileWriting);
+        Assert.Equal(0, fileIO.overlaps);
+    }
+
     static object Deserialize(byte[] bytes) {
 #pragma warning disable SYSLIB0011
         return new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(new MemoryStream(bytes));

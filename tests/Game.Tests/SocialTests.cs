@@ -65,6 +65,15 @@ public class SocialTests {
     }
 
     [Fact]
+    public void AGooglePlaySessionOpenBeforeTheServiceStartsIsConnected() {
+        TestGame.Start();
+        PlayGamesPlatform.SignInForTest("g1", "Evliya");
+        PlayGamesPlatform.Authenticate(error => { });
+        Game.Run("call GooglePlusConnectSignal.Dispatch");
+        Assert.Equal(true, SharedContext.dataService.GetValue("connectedGooglePlay_dsk"));
+    }
+
+    [Fact]
     public void GooglePlayConnectsShowsTheRankAndReconnectsSilentlyNextStart() {
         TestGame.Start();
         SharedContext.playerModel.SetLastScore(500);

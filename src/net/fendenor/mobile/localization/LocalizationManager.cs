@@ -74,8 +74,9 @@ namespace net.fendenor.mobile.localization
             var file = Resources.Load(path) as TextAsset;
 			string data = file.text;
 			data = DeleteRegexMatches(data,multiLineCommentRegex, RegexOptions.Singleline);
-			data = DeleteRegexMatches(data,singleLineCommentRegex, RegexOptions.Multiline);
+			// Key/value lines go before single-line comments, so a "//" inside a value stays.
 			data = DeleteRegexMatches(data,localizationKeyValueRegex, RegexOptions.Multiline);
+			data = DeleteRegexMatches(data,singleLineCommentRegex, RegexOptions.Multiline);
 			// Kept before whitespace is stripped so the error log shows the leftover text in its
 			// original layout.
 			string errorString = string.Copy(data);
@@ -119,6 +120,8 @@ namespace net.fendenor.mobile.localization
 		{
             var file = Resources.Load(path) as TextAsset;
 			string data = file.text;
+			// Entries inside a block comment are not loaded.
+			data = DeleteRegexMatches(data,multiLineCommentRegex, RegexOptions.Singleline);
 			MatchCollection matches = Regex.Matches (data,localizationKeyValueRegex, RegexOptions.Multiline);
 			LocalizationTable table = new LocalizationTable();
             foreach (Match match in matches) {
