@@ -404,35 +404,35 @@ namespace net.fendenor.mobile.evliya {
 		[PostConstruct]
 		public void PostConstruct()
 		{
-			this.achievementCompletedSignal.AddListener(new Action<Achievement>(this.OnAchievementComplete));
-			this.collectibleCollectedSignal.AddListener(new Action<Collectible>(this.OnCollect));
-			this.levelChangedSignal.AddListener(new Action<Level>(this.OnLevelChange));
-			this.gameDidStartSignal.AddListener(new Action(this.OnGameStart));
-			this.playerDidKillEnemySignal.AddListener(new Action<Enemy.Type, Level>(this.OnEnemyKill));
-			this.gameDidPauseSignal.AddListener(new Action(this.OnGamePause));
-			this.gameDidResumeSignal.AddListener(new Action(this.OnGameResume));
-			this.gameDidLoadSignal.AddListener(new Action<bool>(this.OnGameDidLoad));
-			this.playerEnteredLevelSliceSignal.AddListener(new Action<LevelSlice>(this.OnPlayerEnterLevelSlice));
-			this.playerLostLifeSignal.AddListener(new Action<int, Vector2>(this.OnPlayerLostLife));
-			this.potionUsedSignal.AddListener(new Action<int>(this.OnPotionUsed));
-			this.fpsIsBelowThresholdSignal.AddListener(new Action<float>(this.OnFPSWarning));
+			this.achievementCompletedSignal.AddListener(this.OnAchievementComplete);
+			this.collectibleCollectedSignal.AddListener(this.OnCollect);
+			this.levelChangedSignal.AddListener(this.OnLevelChange);
+			this.gameDidStartSignal.AddListener(this.OnGameStart);
+			this.playerDidKillEnemySignal.AddListener(this.OnEnemyKill);
+			this.gameDidPauseSignal.AddListener(this.OnGamePause);
+			this.gameDidResumeSignal.AddListener(this.OnGameResume);
+			this.gameDidLoadSignal.AddListener(this.OnGameDidLoad);
+			this.playerEnteredLevelSliceSignal.AddListener(this.OnPlayerEnterLevelSlice);
+			this.playerLostLifeSignal.AddListener(this.OnPlayerLostLife);
+			this.potionUsedSignal.AddListener(this.OnPotionUsed);
+			this.fpsIsBelowThresholdSignal.AddListener(this.OnFPSWarning);
 		}
 
 		[Deconstruct]
 		public void Deconstruct()
 		{
-			this.achievementCompletedSignal.RemoveListener(new Action<Achievement>(this.OnAchievementComplete));
-			this.collectibleCollectedSignal.RemoveListener(new Action<Collectible>(this.OnCollect));
-			this.levelChangedSignal.RemoveListener(new Action<Level>(this.OnLevelChange));
-			this.playerDidKillEnemySignal.RemoveListener(new Action<Enemy.Type, Level>(this.OnEnemyKill));
-			this.gameDidPauseSignal.RemoveListener(new Action(this.OnGamePause));
-			this.gameDidResumeSignal.RemoveListener(new Action(this.OnGameResume));
-			this.gameDidStartSignal.RemoveListener(new Action(this.OnGameStart));
-			this.gameDidLoadSignal.RemoveListener(new Action<bool>(this.OnGameDidLoad));
-			this.playerEnteredLevelSliceSignal.RemoveListener(new Action<LevelSlice>(this.OnPlayerEnterLevelSlice));
-			this.playerLostLifeSignal.RemoveListener(new Action<int, Vector2>(this.OnPlayerLostLife));
-			this.potionUsedSignal.RemoveListener(new Action<int>(this.OnPotionUsed));
-			this.fpsIsBelowThresholdSignal.RemoveListener(new Action<float>(this.OnFPSWarning));
+			this.achievementCompletedSignal.RemoveListener(this.OnAchievementComplete);
+			this.collectibleCollectedSignal.RemoveListener(this.OnCollect);
+			this.levelChangedSignal.RemoveListener(this.OnLevelChange);
+			this.playerDidKillEnemySignal.RemoveListener(this.OnEnemyKill);
+			this.gameDidPauseSignal.RemoveListener(this.OnGamePause);
+			this.gameDidResumeSignal.RemoveListener(this.OnGameResume);
+			this.gameDidStartSignal.RemoveListener(this.OnGameStart);
+			this.gameDidLoadSignal.RemoveListener(this.OnGameDidLoad);
+			this.playerEnteredLevelSliceSignal.RemoveListener(this.OnPlayerEnterLevelSlice);
+			this.playerLostLifeSignal.RemoveListener(this.OnPlayerLostLife);
+			this.potionUsedSignal.RemoveListener(this.OnPotionUsed);
+			this.fpsIsBelowThresholdSignal.RemoveListener(this.OnFPSWarning);
 		}
 		
 		private void OnCollect(Collectible collectible)
@@ -511,16 +511,16 @@ namespace net.fendenor.mobile.evliya {
 			{
 				nextPlatformLevel = newLevel;
 			}
-			int num;
+			int speedIndex;
 			if (levelSliceManager.currentDifficulty < _playerSpeeds.Length)
 			{
-				num = levelSliceManager.currentDifficulty;
+				speedIndex = levelSliceManager.currentDifficulty;
 			}
 			else
 			{
-				num = _playerSpeeds.Length - 1;
+				speedIndex = _playerSpeeds.Length - 1;
 			}
-			playerSpeed = _playerSpeeds[num];
+			playerSpeed = _playerSpeeds[speedIndex];
 			// Closes the section that just ended as soon as the level changes.
 			SetLevelProgressData();
 		}
@@ -546,18 +546,12 @@ namespace net.fendenor.mobile.evliya {
 				currentLevel = progressHolder.currentLevel;
 				nextPlatformLevel = progressHolder.nextPlatformLevel;
 				levelChangedSignal.Dispatch(currentLevel);
-				GameObject gameObject = (GameObject)((MVCSContext)Context.firstContext).contextView;
-				LevelSlice[] componentsInChildren = gameObject.GetComponentsInChildren<LevelSlice>();
-				LevelSlice[] array = componentsInChildren;
-				for (int i = 0; i < array.Length; i++)
+				GameObject contextView = (GameObject)((MVCSContext)Context.firstContext).contextView;
+				foreach (LevelSlice levelSlice in contextView.GetComponentsInChildren<LevelSlice>())
 				{
-					LevelSlice levelSlice = array[i];
 					levelSlice.level = currentLevel;
-					Platform[] componentsInChildren2 = levelSlice.GetComponentsInChildren<Platform>();
-					Platform[] array2 = componentsInChildren2;
-					for (int j = 0; j < array2.Length; j++)
+					foreach (Platform platform in levelSlice.GetComponentsInChildren<Platform>())
 					{
-						Platform platform = array2[j];
 						// Every platform already in the scene is raised 0.27 and its sprite set to
 						// height 1.8 to match the restored level.
 						platform.transform.position += new Vector3(0f, 0.27f, 0f);
@@ -595,12 +589,12 @@ namespace net.fendenor.mobile.evliya {
 		/// </summary>
 		private void OnFPSWarning(float fps)
 		{
-			int num = (int)configuration - 1;
-			if (num < 0)
+			int lowerConfiguration = (int)configuration - 1;
+			if (lowerConfiguration < 0)
 			{
-				num = 0;
+				lowerConfiguration = 0;
 			}
-			_configuration = (Configuration)num;
+			_configuration = (Configuration)lowerConfiguration;
 			configurationChangedSignal.Dispatch(configuration);
 		}
 		
@@ -646,13 +640,13 @@ namespace net.fendenor.mobile.evliya {
 		{
 			if (!initialGame)
 			{
-				string text = Application.persistentDataPath + "/StateInfo.dat";
-				if (File.Exists(text))
+				string path = Application.persistentDataPath + "/StateInfo.dat";
+				if (File.Exists(path))
 				{
 					// Values not tied to the hero or calculators are applied now; the rest wait in
 					// progressHolder for OnGameStart.
-					ProgressHolder progressHolder = fileIO.Load(text, false) as ProgressHolder;
-					File.Delete(text);
+					ProgressHolder progressHolder = fileIO.Load(path, false) as ProgressHolder;
+					File.Delete(path);
 					// A file that could not be read as a saved run restores nothing.
 					if (progressHolder == null)
 					{

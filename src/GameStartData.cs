@@ -21,35 +21,35 @@ namespace net.fendenor.mobile.evliya
 		{
 			// Each booster is reported as 1 if bought before the start, else 0; buying one twice
 			// still gives 1.
-			bool flag = this._gameProgressData.boostersBought.Contains(Collectible.Type.MAGNET);
-			bool flag2 = this._gameProgressData.boostersBought.Contains(Collectible.Type.GOLDEN_AXE);
-			bool flag3 = this._gameProgressData.boostersBought.Contains(Collectible.Type.SHIELD);
-			bool flag4 = this._gameProgressData.boostersBought.Contains(Collectible.Type.DOUBLE_SCORE);
-			bool flag5 = this._gameProgressData.boostersBought.Contains(Collectible.Type.WINGO);
-			Dictionary<string, object> dictionary = new Dictionary<string, object>
+			bool boughtMagnet = this._gameProgressData.boostersBought.Contains(Collectible.Type.MAGNET);
+			bool boughtGoldenAxe = this._gameProgressData.boostersBought.Contains(Collectible.Type.GOLDEN_AXE);
+			bool boughtShield = this._gameProgressData.boostersBought.Contains(Collectible.Type.SHIELD);
+			bool boughtDoubleScore = this._gameProgressData.boostersBought.Contains(Collectible.Type.DOUBLE_SCORE);
+			bool boughtWingo = this._gameProgressData.boostersBought.Contains(Collectible.Type.WINGO);
+			Dictionary<string, object> boosters = new Dictionary<string, object>
 			{
 				{
 					"magnet",
-					(!flag) ? 0 : 1
+					boughtMagnet ? 1 : 0
 				},
 				{
 					"golden_axe",
-					(!flag2) ? 0 : 1
+					boughtGoldenAxe ? 1 : 0
 				},
 				{
 					"shield",
-					(!flag3) ? 0 : 1
+					boughtShield ? 1 : 0
 				},
 				{
 					"2x",
-					(!flag4) ? 0 : 1
+					boughtDoubleScore ? 1 : 0
 				},
 				{
 					"wingo",
-					(!flag5) ? 0 : 1
+					boughtWingo ? 1 : 0
 				}
 			};
-			Dictionary<string, object> obj = new Dictionary<string, object>
+			Dictionary<string, object> gameStart = new Dictionary<string, object>
 			{
 				{
 					"fb_id",
@@ -73,10 +73,10 @@ namespace net.fendenor.mobile.evliya
 				},
 				{
 					"boosters",
-					dictionary
+					boosters
 				}
 			};
-			return Json.Serialize(obj);
+			return Json.Serialize(gameStart);
 		}
 	}
 }

@@ -75,17 +75,16 @@ namespace net.fendenor.mobile.evliya
 			istanbulPrefabs.frontHousePool = frontHousePool;
 			istanbulPrefabs.bigHousePool = bigHousePool;
 			istanbulPrefabs.hillPool = hillPool;
-			GameObject[] array = obstacles;
-			foreach (GameObject obstacleObject in array)
+			foreach (GameObject obstacleObject in obstacles)
 			{
-				Obstacle component = obstacleObject.GetComponent<Obstacle>();
-				ObjectPool<IstanbulObstacle> value = new ObjectPool<IstanbulObstacle>(obstacleObject, 3);
+				Obstacle obstacle = obstacleObject.GetComponent<Obstacle>();
+				ObjectPool<IstanbulObstacle> istanbulObstaclePool = new ObjectPool<IstanbulObstacle>(obstacleObject, 3);
 				// Keyed by the obstacle's type; two prefabs of the same type make Add throw.
-				istanbulPrefabs.obstaclePool.Add(component.type, value);
+				istanbulPrefabs.obstaclePool.Add(obstacle.type, istanbulObstaclePool);
 			}
 			// Replaces whatever prefabs the container held before.
 			prefabContainer.currentLevelPrefabs = istanbulPrefabs;
-			prefabContainer.currentPrefabLoaderGameObject = base.gameObject;
+			prefabContainer.currentPrefabLoaderGameObject = gameObject;
 		}
 	}
 }

@@ -39,9 +39,9 @@ namespace net.fendenor.mobile.evliya
 			frontHousePool.DestoryPool();
 			bigHousePool.DestoryPool();
 			hillPool.DestoryPool();
-			foreach (IObjectPool<IstanbulObstacle> value in obstaclePool.Values)
+			foreach (IObjectPool<IstanbulObstacle> currentObstaclePool in obstaclePool.Values)
 			{
-				value.DestoryPool();
+				currentObstaclePool.DestoryPool();
 			}
 		}
 	}

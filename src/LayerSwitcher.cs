@@ -88,7 +88,7 @@ namespace net.fendenor.mobile.evliya
 			bool isRaining = gameProgressData.isRaining;
 			TimeZone timeZone = gameProgressData.timeZone;
 			DynamicLayerGroup dynamicSceneContainer = null;
-			List<DynamicLayerGroup> list;
+			List<DynamicLayerGroup> inactiveGroups;
 			// Each level case turns on its own parent group, turns off the other two, and collects
 			// the two inactive groups so their sprites can be unloaded.
 			switch (nextPlatformLevel)
@@ -98,7 +98,7 @@ namespace net.fendenor.mobile.evliya
 				egyptLayerGroup.parentLayer.SetActive(false);
 				nilLayerGroup.parentLayer.SetActive(false);
 				dynamicSceneContainer = istanbulLayerGroup;
-				list = new List<DynamicLayerGroup>
+				inactiveGroups = new List<DynamicLayerGroup>
 				{
 					egyptLayerGroup,
 					nilLayerGroup
@@ -115,7 +115,7 @@ namespace net.fendenor.mobile.evliya
 				egyptLayerGroup.parentLayer.SetActive(false);
 				nilLayerGroup.parentLayer.SetActive(false);
 				dynamicSceneContainer = istanbulLayerGroup;
-				list = new List<DynamicLayerGroup>
+				inactiveGroups = new List<DynamicLayerGroup>
 				{
 					egyptLayerGroup,
 					nilLayerGroup
@@ -131,7 +131,7 @@ namespace net.fendenor.mobile.evliya
 				istanbulLayerGroup.parentLayer.SetActive(false);
 				nilLayerGroup.parentLayer.SetActive(false);
 				dynamicSceneContainer = egyptLayerGroup;
-				list = new List<DynamicLayerGroup>
+				inactiveGroups = new List<DynamicLayerGroup>
 				{
 					istanbulLayerGroup,
 					nilLayerGroup
@@ -144,7 +144,7 @@ namespace net.fendenor.mobile.evliya
 				egyptLayerGroup.parentLayer.SetActive(false);
 				istanbulLayerGroup.parentLayer.SetActive(false);
 				dynamicSceneContainer = nilLayerGroup;
-				list = new List<DynamicLayerGroup>
+				inactiveGroups = new List<DynamicLayerGroup>
 				{
 					egyptLayerGroup,
 					istanbulLayerGroup
@@ -155,7 +155,7 @@ namespace net.fendenor.mobile.evliya
 			// An unknown level changes nothing: no group is chosen, so the method returns before
 			// rain or sprites are handled.
 			default:
-				list = new List<DynamicLayerGroup>();
+				inactiveGroups = new List<DynamicLayerGroup>();
 				break;
 			}
 			if (dynamicSceneContainer == null)
@@ -176,17 +176,15 @@ namespace net.fendenor.mobile.evliya
 			}
 			// Only active children get the new assets; inactive ones such as the unused day or
 			// night layer keep their old sprites.
-			BackgroundLayer[] componentsInChildren = dynamicSceneContainer.parentLayer.GetComponentsInChildren<BackgroundLayer>(false);
-			foreach (BackgroundLayer obj in componentsInChildren)
+			foreach (BackgroundLayer activeLayer in dynamicSceneContainer.parentLayer.GetComponentsInChildren<BackgroundLayer>(false))
 			{
-				obj.OnLevelChange(levelAssetContainer.currentLevelAssets);
+				activeLayer.OnLevelChange(levelAssetContainer.currentLevelAssets);
 			}
-			foreach (DynamicLayerGroup item in list)
+			foreach (DynamicLayerGroup inactiveGroup in inactiveGroups)
 			{
 				// Inactive children are included here, so every layer in the hidden groups
 				// releases its sprite.
-				BackgroundLayer[] componentsInChildren2 = item.parentLayer.GetComponentsInChildren<BackgroundLayer>(true);
-				foreach (BackgroundLayer backgroundLayer in componentsInChildren2)
+				foreach (BackgroundLayer backgroundLayer in inactiveGroup.parentLayer.GetComponentsInChildren<BackgroundLayer>(true))
 				{
 					backgroundLayer.UnloadSprite();
 				}

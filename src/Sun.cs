@@ -14,28 +14,28 @@ namespace net.fendenor.mobile.evliya
 			// at its own height, and any other name puts it at 2.7836.
 			if (newAssets.name.Contains("Sunset"))
 			{
-				EgyptAssets component = newAssets.GetComponent<EgyptAssets>();
-				if (component != null)
+				EgyptAssets egyptAssets = newAssets.GetComponent<EgyptAssets>();
+				if (egyptAssets != null)
 				{
-					base.transform.localPosition = new Vector3(base.transform.localPosition.x, 0.707f, base.transform.localPosition.z);
+					transform.localPosition = new Vector3(transform.localPosition.x, 0.707f, transform.localPosition.z);
 					return;
 				}
-				IstanbulAssets component2 = newAssets.GetComponent<IstanbulAssets>();
-				if (component2 != null)
+				IstanbulAssets istanbulAssets = newAssets.GetComponent<IstanbulAssets>();
+				if (istanbulAssets != null)
 				{
-					base.transform.localPosition = new Vector3(base.transform.localPosition.x, 0.9f, base.transform.localPosition.z);
+					transform.localPosition = new Vector3(transform.localPosition.x, 0.9f, transform.localPosition.z);
 					return;
 				}
 				// Sunset assets of any other type leave the height unchanged.
-				NilAssets component3 = newAssets.GetComponent<NilAssets>();
-				if (component3 != null)
+				NilAssets nilAssets = newAssets.GetComponent<NilAssets>();
+				if (nilAssets != null)
 				{
-					base.transform.localPosition = new Vector3(base.transform.localPosition.x, 2.7836f, base.transform.localPosition.z);
+					transform.localPosition = new Vector3(transform.localPosition.x, 2.7836f, transform.localPosition.z);
 				}
 			}
 			else
 			{
-				base.transform.localPosition = new Vector3(base.transform.localPosition.x, 2.7836f, base.transform.localPosition.z);
+				transform.localPosition = new Vector3(transform.localPosition.x, 2.7836f, transform.localPosition.z);
 			}
 		}
 

@@ -10,8 +10,7 @@ namespace net.fendenor.mobile.evliya
 		/// </summary>
 		private void OnAnimationOver()
 		{
-			GameObject obj = base.gameObject;
-			UnityEngine.Object.Destroy(obj);
+			Destroy(gameObject);
 		}
 	}
 }
