@@ -36,11 +36,9 @@ namespace net.fendenor.mobile.evliya
 			AdColony.OnVideoStarted = OnVideoStarted;
 			AdColony.OnVideoFinished = OnVideoFinished; 
 			
-			string appId = string.Empty;
-			string clientOptions = string.Empty;
-			appId = "ADCOLONY_APP_ID";
+			string appId = "ADCOLONY_APP_ID";
 			_zoneId = "ADCOLONY_ZONE_ID";
-			clientOptions = "version:1.0,store:google";
+			string clientOptions = "version:1.0,store:google";
 			AdColony.Configure (clientOptions,appId,new string[] { _zoneId });
 		}
 		

@@ -89,8 +89,7 @@ namespace net.fendenor.mobile.evliya {
 		{
 			using (MemoryStream ms = new MemoryStream (bytes)) {
 				BinaryFormatter bf = new BinaryFormatter ();
-				object o = bf.Deserialize (ms);
-				return o;
+				return bf.Deserialize (ms);
 			}
 		}
 	}

@@ -34,11 +34,11 @@ namespace net.fendenor.mobile.evliya
 			// Only grass layers are handled; other layer types share this signal.
 			if (layer.layerType == BackgroundLayer.LayerType.EGYPT_GRASS)
 			{
-				GrassSlice newForestSlice = levelPrefabContainer.egyptPrefabs.grassPool.GetReusable();
+				GrassSlice newGrassSlice = levelPrefabContainer.egyptPrefabs.grassPool.GetReusable();
 				
-				newForestSlice.transform.parent = transform;
+				newGrassSlice.transform.parent = transform;
 				// Offsets by one sprite width from the visible slice so grass tiles seamlessly.
-				newForestSlice.transform.position = layer.transform.position + new Vector3(newForestSlice.GetComponent<SpriteRenderer>().sprite.bounds.size.x, 0f, 0f);
+				newGrassSlice.transform.position = layer.transform.position + new Vector3(newGrassSlice.GetComponent<SpriteRenderer>().sprite.bounds.size.x, 0f, 0f);
 			}
 		}
 	}

@@ -103,17 +103,17 @@ namespace net.fendenor.mobile.evliya
 			int[] possibleNextLevelSlideIDsArray = new int[possibleNextLevelSlideIDs.Count];
 			possibleNextLevelSlideIDs.CopyTo(possibleNextLevelSlideIDsArray);
 
-			int randomArrayIndex;
+			int nextLevelSliceID;
 			if(possibleNextLevelSlideIDsArray.Length == 1) {
 				// only one ID is available, pick it
-				randomArrayIndex = possibleNextLevelSlideIDsArray[0];
+				nextLevelSliceID = possibleNextLevelSlideIDsArray[0];
 			} else {
 				int selectedIndex = Random.Range(0, possibleNextLevelSlideIDsArray.Length);
-				randomArrayIndex = possibleNextLevelSlideIDsArray[selectedIndex];
+				nextLevelSliceID = possibleNextLevelSlideIDsArray[selectedIndex];
 			}
 
-			// The value is a slice ID, not an index, used as the pool binding name.
-			LevelSlice nextLevelSlice = injectionBinder.GetInstance<IObjectPool<LevelSlice>>(randomArrayIndex).GetReusable();
+			// The slice ID is the pool's binding name.
+			LevelSlice nextLevelSlice = injectionBinder.GetInstance<IObjectPool<LevelSlice>>(nextLevelSliceID).GetReusable();
 			_previousLevelSliceIDs.Add(nextLevelSlice.ID);
 
 			return nextLevelSlice.gameObject;

@@ -112,22 +112,22 @@ namespace net.fendenor.mobile.evliya
             int minute = (int)timeSpan.TotalMinutes;
             
             string titleText = localizationManager.GetLocalizedString("LOCAL_NOT_TITLE");
-            string messageKey = localizationManager.GetLocalizedString("LOCAL_NOT_ACHIEVEMENT_MESSAGE");
-            string actionKey = localizationManager.GetLocalizedString("LOCAL_NOT_ACTION");
+            string messageText = localizationManager.GetLocalizedString("LOCAL_NOT_ACHIEVEMENT_MESSAGE");
+            string actionText = localizationManager.GetLocalizedString("LOCAL_NOT_ACTION");
             
-            ScheduleLocalNotification(DateTime.Now.AddMinutes(minute), titleText, messageKey, actionKey);
+            ScheduleLocalNotification(DateTime.Now.AddMinutes(minute), titleText, messageText, actionText);
         }
 
 
         private void SetupDailyBonusNotification()
         {
             string titleText = localizationManager.GetLocalizedString("LOCAL_NOT_TITLE");
-            string messageKey = localizationManager.GetLocalizedString("LOCAN_NOT_DAILY_BONUS");
-            string actionKey = localizationManager.GetLocalizedString("LOCAL_NOT_ACTION");
+            string messageText = localizationManager.GetLocalizedString("LOCAN_NOT_DAILY_BONUS");
+            string actionText = localizationManager.GetLocalizedString("LOCAL_NOT_ACTION");
             
             DateTime date = GetDailyBonusNotificationTime(DateTime.Now);
 
-            ScheduleLocalNotification(date, titleText, messageKey, actionKey);
+            ScheduleLocalNotification(date, titleText, messageText, actionText);
         }
 
 

@@ -44,7 +44,7 @@ namespace net.fendenor.mobile.evliya
 
             foreach (RectTransform t in transforms)
             {
-                height = height += t.rect.height;
+                height += t.rect.height;
             }
 
             RectTransform scrollviewRect = gameObject.transform.parent.gameObject.GetComponent<RectTransform>();

@@ -39,9 +39,9 @@ namespace net.fendenor.mobile.evliya
 				// gives z -3.
 				float posZ = Mathf.Lerp(-0.5f, -3f, Mathf.InverseLerp(-0.65f, -1.3f, randomY));
 				
-				GameObject newForeground = (GameObject)Instantiate(shipPrefab, Vector3.zero, Quaternion.identity);
-				newForeground.transform.parent = transform;
-				newForeground.transform.localPosition = new Vector3(11f, randomY, posZ);
+				GameObject newShip = (GameObject)Instantiate(shipPrefab, Vector3.zero, Quaternion.identity);
+				newShip.transform.parent = transform;
+				newShip.transform.localPosition = new Vector3(11f, randomY, posZ);
 				
 				yield return new WaitForSeconds(Random.Range(minInterval, maxInterval));
 			}

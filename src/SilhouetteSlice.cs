@@ -16,11 +16,11 @@ namespace net.fendenor.mobile.evliya
 		
 		public override void OnLevelChange(LevelAssets newAssets)
 		{
-			IstanbulAssets egyptAssets = newAssets as IstanbulAssets;
+			IstanbulAssets istanbulAssets = newAssets as IstanbulAssets;
 			
-			if (egyptAssets != null)
+			if (istanbulAssets != null)
 			{
-				_spriteRenderer.sprite = egyptAssets.silhouette;
+				_spriteRenderer.sprite = istanbulAssets.silhouette;
 			}
 		}
 

@@ -28,9 +28,9 @@ namespace net.fendenor.mobile.evliya {
         private void SetSortingLayers(string name, int order) {
 			// Passing true includes inactive children, so rain layers that are currently disabled
 			// switch too.
-			var components = layerSwitcher.commonRainLayer.GetComponentsInChildren<ParticleSystemSortingLayer>(true);
-			foreach (var component in components) {
-				component.ChangeSortingLayer(name, order);;
+			var sortingLayers = layerSwitcher.commonRainLayer.GetComponentsInChildren<ParticleSystemSortingLayer>(true);
+			foreach (var sortingLayer in sortingLayers) {
+				sortingLayer.ChangeSortingLayer(name, order);
 			}
         }
     }

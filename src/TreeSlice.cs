@@ -49,11 +49,11 @@ namespace net.fendenor.mobile.evliya
 			NilAssets nilAssets = levelAssetContainer.currentLevelAssets as NilAssets;
 			if (nilAssets != null)
 			{
-				Sprite[] array = nilAssets.trees;
+				Sprite[] trees = nilAssets.trees;
 				// The integer Range excludes the top value, so the index lies in 0..Length-1; an
 				// empty array would fail on the next line.
-				_treeSpriteArrayIndex = UnityEngine.Random.Range(0, array.Length);
-				((SpriteRenderer)renderer).sprite = array[_treeSpriteArrayIndex];
+				_treeSpriteArrayIndex = UnityEngine.Random.Range(0, trees.Length);
+				((SpriteRenderer)renderer).sprite = trees[_treeSpriteArrayIndex];
 				((SpriteRenderer)renderer).sortingOrder = _initialOrderInLayer + _treeSpriteArrayIndex;
 			}
 		}

@@ -30,7 +30,7 @@ namespace net.fendenor.mobile.evliya
 		private bool _isVisible = false;
 		private bool _isActive = false;
 		private float _previousOscillation = 0;
-		private float _r = 0;
+		private float _oscillationAngle = 0;
 
 		public override Type type {
 			get { return Type.WINGO; }
@@ -71,14 +71,14 @@ namespace net.fendenor.mobile.evliya
 		{
 			// Only the change in the sine is added, so the bob stays around the moving base
 			// height. The range is ±0.5 by default.
-			float newOscillation = Mathf.Sin(_r * Mathf.Deg2Rad) * oscillationRange;
+			float newOscillation = Mathf.Sin(_oscillationAngle * Mathf.Deg2Rad) * oscillationRange;
 			transform.position += new Vector3(0, newOscillation - _previousOscillation, 0);
 			_previousOscillation = newOscillation;
-			_r += oscillationSpeed * Time.fixedDeltaTime;
+			_oscillationAngle += oscillationSpeed * Time.fixedDeltaTime;
 			// Wraps the angle so the degree counter does not grow without limit.
-			if (_r > 360)
+			if (_oscillationAngle > 360)
 			{
-				_r = 0;
+				_oscillationAngle = 0;
 			}
 		}
 		

@@ -133,14 +133,14 @@ namespace net.fendenor.mobile.localization
 
 		string DeleteRegexMatches (string file, string pattern, RegexOptions options)
 		{
-			MatchCollection singleLineMatches = Regex.Matches (file,pattern,options);
-			foreach(Match matchCollection in singleLineMatches)
+			MatchCollection matches = Regex.Matches (file,pattern,options);
+			foreach(Match match in matches)
 			{
-				if(!string.IsNullOrEmpty(matchCollection.Value))
+				if(!string.IsNullOrEmpty(match.Value))
 				{
 					// Replace removes every occurrence of the matched text, not only the matched
 					// position.
-					file = file.Replace(matchCollection.Value,string.Empty);
+					file = file.Replace(match.Value,string.Empty);
 				}
 			}
 			return file;
